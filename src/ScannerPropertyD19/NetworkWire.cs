@@ -1,0 +1,9 @@
+namespace DRScannerAdministrationTool.ScannerPropertyD19
+{
+    /// <summary>
+    /// Has only the shared fields.
+    /// </summary>
+    public class NetworkWire : SharedParams
+    {
+    }
+}
