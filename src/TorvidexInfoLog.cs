@@ -63,6 +63,9 @@ namespace DRScannerAdministrationTool
         CEIIFL_LOG_BINARY = 0x20000000,
         CEIIFL_LOG_ASCII = 0x40000000,
         CEIIFL_LOG_UNICODE = unchecked((int) 0x80000000),
+        CEIINFOLOG_ERROR = CEIIFL_LOG_ERROR,
+        CEIINFOLOG_OPERATION = CEIIFL_LOG_INFO,
+        CEIINFOLOG_DEBUG = CEIIFL_LOG_DEBUG,
     };
 }
 

@@ -1,0 +1,149 @@
+namespace DRScannerAdministrationTool.UI
+{
+    partial class Form_Main
+    {
+        /// <summary>
+        /// 必要なデザイナー変数です。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// 使用中のリソースをすべてクリーンアップします。
+        /// </summary>
+        /// <param name="disposing">マネージド リソースを破棄する場合は true を指定し、その他の場合は false を指定します。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows フォーム デザイナーで生成されたコード
+
+        /// <summary>
+        /// デザイナー サポートに必要なメソッドです。このメソッドの内容を
+        /// コード エディターで変更しないでください。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.toolStrip_Command = new System.Windows.Forms.ToolStrip();
+            this.toolStripButton_Add = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_Delete = new System.Windows.Forms.ToolStripButton();
+            this.listView_Scanner = new System.Windows.Forms.ListView();
+            this.columnHeader_DeviceName = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader_IPv4 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader_IPv6 = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader_Port = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader_Connection = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader_SerialNumber = new System.Windows.Forms.ColumnHeader();
+            this.toolStrip_Command.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // toolStrip_Command
+            // 
+            this.toolStrip_Command.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.toolStrip_Command.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripButton_Add,
+            this.toolStripButton_Delete});
+            this.toolStrip_Command.Location = new System.Drawing.Point(0, 0);
+            this.toolStrip_Command.Name = "toolStrip_Command";
+            this.toolStrip_Command.Size = new System.Drawing.Size(884, 25);
+            this.toolStrip_Command.TabIndex = 0;
+            // 
+            // toolStripButton_Add
+            // 
+            this.toolStripButton_Add.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_Add.Name = "toolStripButton_Add";
+            this.toolStripButton_Add.Text = "スキャナー追加";
+            this.toolStripButton_Add.Click += new System.EventHandler(this.ToolStripButton_Add_Click);
+            // 
+            // toolStripButton_Delete
+            // 
+            this.toolStripButton_Delete.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_Delete.Name = "toolStripButton_Delete";
+            this.toolStripButton_Delete.Text = "削除";
+            this.toolStripButton_Delete.Click += new System.EventHandler(this.ToolStripButton_Delete_Click);
+            // 
+            // listView_Scanner
+            // 
+            this.listView_Scanner.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+            this.columnHeader_DeviceName,
+            this.columnHeader_IPv4,
+            this.columnHeader_IPv6,
+            this.columnHeader_Port,
+            this.columnHeader_Connection,
+            this.columnHeader_SerialNumber});
+            this.listView_Scanner.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.listView_Scanner.FullRowSelect = true;
+            this.listView_Scanner.HideSelection = false;
+            this.listView_Scanner.Location = new System.Drawing.Point(0, 25);
+            this.listView_Scanner.Name = "listView_Scanner";
+            this.listView_Scanner.Size = new System.Drawing.Size(884, 436);
+            this.listView_Scanner.TabIndex = 1;
+            this.listView_Scanner.UseCompatibleStateImageBehavior = false;
+            this.listView_Scanner.View = System.Windows.Forms.View.Details;
+            // 
+            // columnHeader_DeviceName
+            // 
+            this.columnHeader_DeviceName.Text = "デバイス名";
+            this.columnHeader_DeviceName.Width = 160;
+            // 
+            // columnHeader_IPv4
+            // 
+            this.columnHeader_IPv4.Text = "IPv4";
+            this.columnHeader_IPv4.Width = 130;
+            // 
+            // columnHeader_IPv6
+            // 
+            this.columnHeader_IPv6.Text = "IPv6";
+            this.columnHeader_IPv6.Width = 200;
+            // 
+            // columnHeader_Port
+            // 
+            this.columnHeader_Port.Text = "ポート";
+            this.columnHeader_Port.Width = 70;
+            // 
+            // columnHeader_Connection
+            // 
+            this.columnHeader_Connection.Text = "接続方法";
+            this.columnHeader_Connection.Width = 90;
+            // 
+            // columnHeader_SerialNumber
+            // 
+            this.columnHeader_SerialNumber.Text = "シリアル番号";
+            this.columnHeader_SerialNumber.Width = 220;
+            // 
+            // Form_Main
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 20F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(884, 461);
+            this.Controls.Add(this.listView_Scanner);
+            this.Controls.Add(this.toolStrip_Command);
+            this.Font = new System.Drawing.Font("Meiryo UI", 9F);
+            this.Name = "Form_Main";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "DRスキャナー管理ツール";
+            this.toolStrip_Command.ResumeLayout(false);
+            this.toolStrip_Command.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.ToolStrip toolStrip_Command;
+        private System.Windows.Forms.ToolStripButton toolStripButton_Add;
+        private System.Windows.Forms.ToolStripButton toolStripButton_Delete;
+        private System.Windows.Forms.ListView listView_Scanner;
+        private System.Windows.Forms.ColumnHeader columnHeader_DeviceName;
+        private System.Windows.Forms.ColumnHeader columnHeader_IPv4;
+        private System.Windows.Forms.ColumnHeader columnHeader_IPv6;
+        private System.Windows.Forms.ColumnHeader columnHeader_Port;
+        private System.Windows.Forms.ColumnHeader columnHeader_Connection;
+        private System.Windows.Forms.ColumnHeader columnHeader_SerialNumber;
+    }
+}

@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
+
+using DRScannerAdministrationTool.Utility;
+using DRScannerAdministrationTool.Scanner;
+using DRScannerAdministrationTool.Properties;
+
+namespace DRScannerAdministrationTool.UI
+{
+    /// <summary>
+    /// The main window: the registered scanners, kept in one file under Dir.SaveDataFileDir, and
+    /// the commands on them.
+    /// </summary>
+    public partial class Form_Main : Form
+    {
+        /// <summary>
+        /// Key the stored passwords are encrypted with, as in the task files.
+        /// </summary>
+        private const string PasswordAesKey = "AES_KEY_PLACEHOLDER";
+
+        /// <summary>
+        /// The ScannerInfo properties that are stored encrypted.
+        /// </summary>
+        private static readonly string[] EncryptedProperties = { "Password", "ScannerPW" };
+
+        /// <summary>
+        /// 登録済みスキャナー
+        /// </summary>
+        public List<ScannerInfo> ScannerInfoList { get; private set; } = new List<ScannerInfo>();
+
+        public static string ScannerListFilePath
+        {
+            get { return Path.Combine(Dir.SaveDataFileDir, "ScannerList.json"); }
+        }
+
+        public Form_Main()
+        {
+            InitializeComponent();
+            InitializeLocalize();
+
+            if (Program.RunMode == 0)
+            {
+                LoadScannerList();
+                ShowScannerList();
+            }
+        }
+
+        /// <summary>
+        /// ローカライズ
+        /// </summary>
+        private void InitializeLocalize()
+        {
+            this.Font = Program.UIFont ?? this.Font;
+            this.Text = Resources.DR_scanner_management_tool;
+
+            toolStripButton_Add.Text = Resources.Add_a_scanner;
+            toolStripButton_Delete.Text = Resources.Delete;
+
+            columnHeader_DeviceName.Text = Resources.Scanner_name;
+            columnHeader_IPv4.Text = Resources.IP_address_IPv4;
+            columnHeader_IPv6.Text = Resources.IP_address_IPv6;
+            columnHeader_Port.Text = Resources.Port_number;
+            columnHeader_Connection.Text = Resources.Connection_method;
+            columnHeader_SerialNumber.Text = Resources.Serial_number;
+        }
+
+        /// <summary>
+        /// Application.ApplicationExit (RunMode 1)
+        /// </summary>
+        public void OnApplicationExit(object sender, EventArgs e)
+        {
+            Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
+        }
+
+        #region 登録済みスキャナー
+
+        /// <summary>
+        /// Reads the registered scanners; a missing file is an empty list.
+        /// </summary>
+        public void LoadScannerList()
+        {
+            ScannerInfoList = new List<ScannerInfo>();
+            if (!File.Exists(ScannerListFilePath))
+            {
+                return;
+            }
+
+            foreach (JObject jScanner in JArray.Parse(File.ReadAllText(ScannerListFilePath)))
+            {
+                foreach (string name in EncryptedProperties)
+                {
+                    jScanner[name] = COTCrypt.DecryptString((string)jScanner[name], PasswordAesKey);
+                }
+                ScannerInfoList.Add(jScanner.ToObject<ScannerInfo>());
+            }
+        }
+
+        /// <summary>
+        /// Writes the registered scanners, passwords encrypted.
+        /// </summary>
+        public void SaveScannerList()
+        {
+            JArray jList = new JArray();
+            foreach (ScannerInfo scannerInfo in ScannerInfoList)
+            {
+                JObject jScanner = JObject.FromObject(scannerInfo);
+                foreach (string name in EncryptedProperties)
+                {
+                    jScanner[name] = COTCrypt.EncryptString((string)jScanner[name] ?? "", PasswordAesKey);
+                }
+                jList.Add(jScanner);
+            }
+            File.WriteAllText(ScannerListFilePath, jList.ToString());
+        }
+
+        /// <summary>
+        /// One row a scanner, in the order of the list.
+        /// </summary>
+        private void ShowScannerList()
+        {
+            listView_Scanner.BeginUpdate();
+            listView_Scanner.Items.Clear();
+            for (int i = 0; i < ScannerInfoList.Count; i++)
+            {
+                ScannerInfo scannerInfo = ScannerInfoList[i];
+                scannerInfo.RowIndex = i;
+                ListViewItem item = new ListViewItem(new string[] {
+                    scannerInfo.DeviceName, scannerInfo.IPv4, scannerInfo.IPv6, scannerInfo.PortNumber,
+                    scannerInfo.ConnectionMethod.ToString(), scannerInfo.SerialNumber });
+                item.Tag = scannerInfo;
+                listView_Scanner.Items.Add(item);
+            }
+            listView_Scanner.EndUpdate();
+        }
+
+        /// <summary>
+        /// The scanners of the selected rows.
+        /// </summary>
+        public List<ScannerInfo> SelectedScanners
+        {
+            get { return listView_Scanner.SelectedItems.Cast<ListViewItem>().Select(item => (ScannerInfo)item.Tag).ToList(); }
+        }
+
+        /// <summary>
+        /// Adds scanners to the list, saves and shows it.
+        /// </summary>
+        private void AddScanners(IEnumerable<ScannerInfo> scannerInfos)
+        {
+            ScannerInfoList.AddRange(scannerInfos);
+            SaveScannerList();
+            ShowScannerList();
+        }
+
+        #endregion
+
+        #region イベント処理メソッド
+
+        /// <summary>
+        /// スキャナー追加
+        /// </summary>
+        private void ToolStripButton_Add_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
+                using (Form_AddScanner form = new Form_AddScanner())
+                {
+                    if (form.ShowDialog(this) == DialogResult.OK)
+                    {
+                        AddScanners(new[] { form._ScannerInfo });
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Program.WriteLogException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 選択したスキャナーを削除する
+        /// </summary>
+        private void ToolStripButton_Delete_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
+                List<ScannerInfo> selected = SelectedScanners;
+                if (selected.Count == 0)
+                {
+                    MessageBox.Show(Resources.Please_select_a_scanner);
+                    return;
+                }
+                if (MessageBox.Show(Resources.MSG_Scanner_remove, Resources.confirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
+                {
+                    return;
+                }
+
+                foreach (ScannerInfo scannerInfo in selected)
+                {
+                    ScannerInfoList.Remove(scannerInfo);
+                    ScannerSettingsCtrl.RemoveScanSettingDir(scannerInfo.ID);
+                }
+                SaveScannerList();
+                ShowScannerList();
+            }
+            catch (Exception ex)
+            {
+                Program.WriteLogException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DRScannerAdministrationTool.UI;
+
+namespace DRScannerAdministrationTool.Tests
+{
+    /// <summary>
+    /// Answers the program's modal dialogs: each step waits for an open form of its kind, acts on it
+    /// once, and the next step waits for the next form. Also reaches the forms' private members.
+    /// </summary>
+    public sealed class UiDriver : IDisposable
+    {
+        private readonly Queue<(Func<Form, bool> match, Action<Form> act)> steps = new Queue<(Func<Form, bool>, Action<Form>)>();
+        private readonly HashSet<Form> handled = new HashSet<Form>();
+        private readonly Timer timer = new Timer { Interval = 50 };
+        public List<string> MessageTexts { get; } = new List<string>();
+
+        public UiDriver()
+        {
+            timer.Tick += (s, e) => Step();
+            timer.Start();
+        }
+
+        public UiDriver On<T>(Action<T> act) where T : Form
+        {
+            steps.Enqueue((f => f is T, f => act((T)f)));
+            return this;
+        }
+
+        /// <summary>Answers the next message box with the given button, keeping its text.</summary>
+        public UiDriver Answer(DialogResult result)
+        {
+            steps.Enqueue((f => f.GetType().Name.Contains("MessageBox"), f =>
+            {
+                // Mono's message box draws its text itself and keeps it in a field.
+                MessageTexts.Add(string.Join(" ", f.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Where(fi => fi.FieldType == typeof(string)).Select(fi => (string)fi.GetValue(f))));
+                f.DialogResult = result;
+            }));
+            return this;
+        }
+
+        public bool Done => steps.Count == 0;
+
+        private void Step()
+        {
+            if (steps.Count == 0) return;
+            var (match, act) = steps.Peek();
+            Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !handled.Contains(f) && match(f));
+            if (form == null) return;
+            handled.Add(form);
+            steps.Dequeue();
+            act(form);
+        }
+
+        public void Dispose()
+        {
+            timer.Stop();
+            timer.Dispose();
+        }
+
+        public static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control child in AllControls(c)) yield return child;
+            }
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+        }
+
+        public static void Click(object owner, string name)
+        {
+            object item = Field<object>(owner, name);
+            if (item is ToolStripItem toolItem) toolItem.PerformClick();
+            else ((Button)item).PerformClick();
+        }
+
+        public static List<string[]> Rows(Form_Main main)
+        {
+            return Field<ListView>(main, "listView_Scanner").Items.Cast<ListViewItem>()
+                .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToList();
+        }
+
+        public static void Select(Form_Main main, Func<string[], bool> row)
+        {
+            foreach (ListViewItem item in Field<ListView>(main, "listView_Scanner").Items)
+            {
+                item.Selected = row(item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray());
+            }
+        }
+    }
+
+    /// <summary>
+    /// Keeps the machine's registered-scanner file aside while a test runs, and puts it back after.
+    /// </summary>
+    public sealed class SavedScannerList : IDisposable
+    {
+        private readonly string backup = Path.GetTempFileName();
+        private readonly bool existed = File.Exists(Form_Main.ScannerListFilePath);
+
+        public SavedScannerList()
+        {
+            if (existed) File.Copy(Form_Main.ScannerListFilePath, backup, true);
+            File.Delete(Form_Main.ScannerListFilePath);
+        }
+
+        public void Dispose()
+        {
+            if (existed) File.Copy(backup, Form_Main.ScannerListFilePath, true);
+            else File.Delete(Form_Main.ScannerListFilePath);
+            File.Delete(backup);
+        }
+    }
+}
