@@ -44,6 +44,17 @@ namespace DRScannerAdministrationTool.Tests
             return this;
         }
 
+        /// <summary>Answers the next file dialog with a file, as typed into its name box.</summary>
+        public UiDriver ChooseFile(string path)
+        {
+            steps.Enqueue((f => f.GetType().FullName.StartsWith("System.Windows.Forms.CommonDialog"), f =>
+            {
+                AllControls(f).OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                AllControls(f).OfType<Button>().First(b => b.Text == "Open").PerformClick();
+            }));
+            return this;
+        }
+
         public bool Done => steps.Count == 0;
 
         private void Step()
@@ -54,7 +65,8 @@ namespace DRScannerAdministrationTool.Tests
             if (form == null) return;
             handled.Add(form);
             steps.Dequeue();
-            act(form);
+            // Acting after the tick returns lets the timer go on ticking inside a modal loop the act opens.
+            form.BeginInvoke(new Action(() => act(form)));
         }
 
         public void Dispose()
@@ -96,6 +108,34 @@ namespace DRScannerAdministrationTool.Tests
             {
                 item.Selected = row(item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray());
             }
+        }
+    }
+
+    /// <summary>
+    /// Runs the scanner stand-in program (stubs/ScannerStub) with the given options until disposed.
+    /// </summary>
+    public sealed class StandIn : IDisposable
+    {
+        private readonly System.Diagnostics.Process process;
+
+        public StandIn(string arguments)
+        {
+            string dir = Path.GetDirectoryName(typeof(StandIn).Assembly.Location);
+            string dll = Path.GetFullPath(Path.Combine(dir, "..", "..", "..", "..", "stubs", "ScannerStub", "bin", "Debug", "net10.0", "ScannerStub.dll"));
+            process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", "\"" + dll + "\" " + arguments)
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            });
+            // The stand-in prints one line when it is serving.
+            string line = process.StandardOutput.ReadLine();
+            if (line == null) throw new InvalidOperationException("the stand-in did not start: " + arguments);
+        }
+
+        public void Dispose()
+        {
+            if (!process.HasExited) process.Kill();
+            process.WaitForExit();
         }
     }
 

@@ -117,6 +117,7 @@ namespace DRScannerAdministrationTool.UI
                         while (!sr.EndOfStream)
                         {
                             string line = sr.ReadLine();
+                            if (line.Length == 0) continue;
 
                             // "-" marks an absent address, and 7957 and USB are the defaults. Each
                             // one stays when its field is empty.
@@ -216,8 +217,8 @@ namespace DRScannerAdministrationTool.UI
                             }
 
                             // Set the connection method
-                            if (string.Compare(strConnectionMethod, ScannerInfo.CONNECTION.LAN.ToString(), true) != 0)
-                                strConnectionMethod = ScannerInfo.CONNECTION.USB.ToString();
+                            strConnectionMethod = string.Compare(strConnectionMethod, ScannerInfo.CONNECTION.LAN.ToString(), true) == 0
+                                ? ScannerInfo.CONNECTION.LAN.ToString() : ScannerInfo.CONNECTION.USB.ToString();
 
                             // Add to the list
                             dataGridView.Rows.Add();

@@ -31,6 +31,9 @@ namespace DRScannerAdministrationTool.UI
             this.toolStrip_Command = new System.Windows.Forms.ToolStrip();
             this.toolStripButton_Add = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_Delete = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_AddCSV = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_AddMDNS = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_ConnectSetting = new System.Windows.Forms.ToolStripButton();
             this.listView_Scanner = new System.Windows.Forms.ListView();
             this.columnHeader_DeviceName = new System.Windows.Forms.ColumnHeader();
             this.columnHeader_IPv4 = new System.Windows.Forms.ColumnHeader();
@@ -46,6 +49,9 @@ namespace DRScannerAdministrationTool.UI
             this.toolStrip_Command.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.toolStrip_Command.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripButton_Add,
+            this.toolStripButton_AddCSV,
+            this.toolStripButton_AddMDNS,
+            this.toolStripButton_ConnectSetting,
             this.toolStripButton_Delete});
             this.toolStrip_Command.Location = new System.Drawing.Point(0, 0);
             this.toolStrip_Command.Name = "toolStrip_Command";
@@ -65,6 +71,27 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_Delete.Name = "toolStripButton_Delete";
             this.toolStripButton_Delete.Text = "削除";
             this.toolStripButton_Delete.Click += new System.EventHandler(this.ToolStripButton_Delete_Click);
+            // 
+            // toolStripButton_AddCSV
+            // 
+            this.toolStripButton_AddCSV.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_AddCSV.Name = "toolStripButton_AddCSV";
+            this.toolStripButton_AddCSV.Text = "CSVから追加";
+            this.toolStripButton_AddCSV.Click += new System.EventHandler(this.ToolStripButton_AddCSV_Click);
+            // 
+            // toolStripButton_AddMDNS
+            // 
+            this.toolStripButton_AddMDNS.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_AddMDNS.Name = "toolStripButton_AddMDNS";
+            this.toolStripButton_AddMDNS.Text = "ネットワーク探索";
+            this.toolStripButton_AddMDNS.Click += new System.EventHandler(this.ToolStripButton_AddMDNS_Click);
+            // 
+            // toolStripButton_ConnectSetting
+            // 
+            this.toolStripButton_ConnectSetting.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_ConnectSetting.Name = "toolStripButton_ConnectSetting";
+            this.toolStripButton_ConnectSetting.Text = "接続設定";
+            this.toolStripButton_ConnectSetting.Click += new System.EventHandler(this.ToolStripButton_ConnectSetting_Click);
             // 
             // listView_Scanner
             // 
@@ -138,6 +165,9 @@ namespace DRScannerAdministrationTool.UI
         private System.Windows.Forms.ToolStrip toolStrip_Command;
         private System.Windows.Forms.ToolStripButton toolStripButton_Add;
         private System.Windows.Forms.ToolStripButton toolStripButton_Delete;
+        private System.Windows.Forms.ToolStripButton toolStripButton_AddCSV;
+        private System.Windows.Forms.ToolStripButton toolStripButton_AddMDNS;
+        private System.Windows.Forms.ToolStripButton toolStripButton_ConnectSetting;
         private System.Windows.Forms.ListView listView_Scanner;
         private System.Windows.Forms.ColumnHeader columnHeader_DeviceName;
         private System.Windows.Forms.ColumnHeader columnHeader_IPv4;

@@ -59,6 +59,9 @@ namespace DRScannerAdministrationTool.UI
 
             toolStripButton_Add.Text = Resources.Add_a_scanner;
             toolStripButton_Delete.Text = Resources.Delete;
+            toolStripButton_AddCSV.Text = Resources.Add_scanners_from_CSV_file;
+            toolStripButton_AddMDNS.Text = Resources.Add_scanners_using_mDNS;
+            toolStripButton_ConnectSetting.Text = Resources.Connection_settings;
 
             columnHeader_DeviceName.Text = Resources.Scanner_name;
             columnHeader_IPv4.Text = Resources.IP_address_IPv4;
@@ -174,6 +177,89 @@ namespace DRScannerAdministrationTool.UI
                         AddScanners(new[] { form._ScannerInfo });
                     }
                 }
+            }
+            catch (Exception ex)
+            {
+                Program.WriteLogException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// CSVファイルからスキャナー追加
+        /// </summary>
+        private void ToolStripButton_AddCSV_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
+                using (Form_AddScannerCSV form = new Form_AddScannerCSV())
+                {
+                    if (form.ShowDialog(this) == DialogResult.OK)
+                    {
+                        AddScanners(form.ScannerInfoList);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Program.WriteLogException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// mDNSでスキャナー探索
+        /// </summary>
+        private void ToolStripButton_AddMDNS_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
+                using (Form_AddScannerMDNS form = new Form_AddScannerMDNS())
+                {
+                    if (form.ShowDialog(this) == DialogResult.OK)
+                    {
+                        AddScanners(form.ScannerInfoList);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                Program.WriteLogException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 選択したスキャナーの接続設定
+        /// </summary>
+        private void ToolStripButton_ConnectSetting_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
+                List<ScannerInfo> selected = SelectedScanners;
+                if (selected.Count == 0)
+                {
+                    MessageBox.Show(Resources.Please_select_a_scanner);
+                    return;
+                }
+
+                // The dialog edits the registered entries in place: they are saved on OK and
+                // read again from the file otherwise.
+                using (Form_ScannerConnectSetting form = new Form_ScannerConnectSetting(selected, ScannerInfoList))
+                {
+                    if (form.ShowDialog(this) == DialogResult.OK)
+                    {
+                        SaveScannerList();
+                    }
+                    else
+                    {
+                        LoadScannerList();
+                    }
+                }
+                ShowScannerList();
             }
             catch (Exception ex)
             {

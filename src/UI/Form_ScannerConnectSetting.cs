@@ -385,7 +385,7 @@ namespace DRScannerAdministrationTool.UI
 
         private void SetConnectionMethod()
         {
-            ScannerInfoList[_CurrentIndex].ConnectionMethod = radioButton_Network.Checked ? ScannerInfo.CONNECTION.NETWORK : ScannerInfo.CONNECTION.USB;
+            ScannerInfoList[_CurrentIndex].ConnectionMethod = radioButton_Network.Checked ? ScannerInfo.CONNECTION.LAN : ScannerInfo.CONNECTION.USB;
         }
 
         private void RadioButton_HTTP_CheckedChanged(object sender, EventArgs e)
@@ -533,7 +533,7 @@ namespace DRScannerAdministrationTool.UI
                     foreach (ScannerInfo scannerInfo in ScannerInfoList)
                     {
                         scannerInfo.PortNumber = num_Port.Value.ToString();
-                        scannerInfo.ConnectionMethod = radioButton_Network.Checked ? ScannerInfo.CONNECTION.NETWORK : ScannerInfo.CONNECTION.USB;
+                        scannerInfo.ConnectionMethod = radioButton_Network.Checked ? ScannerInfo.CONNECTION.LAN : ScannerInfo.CONNECTION.USB;
                         scannerInfo.Protocol = radioButton_HTTP.Checked ? ScannerInfo.PROTOCOL.HTTP : ScannerInfo.PROTOCOL.HTTPS;
 
                         if (radioButton_NoAuth.Checked)
