@@ -44,13 +44,7 @@ namespace DRScannerAdministrationTool.Tests
         {
             using (new SavedScannerList())
             {
-                using (var main = new Form_Main())
-                {
-                    main.ScannerInfoList.Add(new ScannerInfo { IPv4 = "127.0.0.8", PortNumber = "80" });
-                    main.ScannerInfoList.Add(new ScannerInfo { IPv4 = "127.0.0.9", PortNumber = "80" });
-                    main.SaveScannerList();
-                }
-                using (var main = new Form_Main())
+                using (var main = LanScannerTests.Registered(new ScannerInfo { IPv4 = "127.0.0.8", PortNumber = "80" }, new ScannerInfo { IPv4 = "127.0.0.9", PortNumber = "80" }))
                 using (var ui = new UiDriver()
                     .On<Form_ScannerConnectSetting>(f =>
                     {
@@ -62,7 +56,6 @@ namespace DRScannerAdministrationTool.Tests
                     })
                     .Answer(DialogResult.OK))
                 {
-                    main.Show();
                     UiDriver.Select(main, row => row[1] == "127.0.0.9");
                     UiDriver.Click(main, "toolStripButton_ConnectSetting");
                     Assert.True(ui.Done);

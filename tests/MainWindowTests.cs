@@ -33,7 +33,7 @@ namespace DRScannerAdministrationTool.Tests
                     main.Show();
                     UiDriver.Click(main, "toolStripButton_Add");
                     Assert.True(ui.Done);
-                    Assert.Equal(new[] { "-", "127.0.0.1", "-", "8080", "LAN", "-" }, UiDriver.Rows(main).Single());
+                    Assert.Equal(new[] { "-", "127.0.0.1", "-", "8080", "LAN", "-" }, UiDriver.Rows(main).Single().Take(6));
                     id = main.ScannerInfoList.Single().ID;
                 }
                 Assert.DoesNotContain("secret", File.ReadAllText(Form_Main.ScannerListFilePath));

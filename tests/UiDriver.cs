@@ -127,9 +127,14 @@ namespace DRScannerAdministrationTool.Tests
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
             });
-            // The stand-in prints one line when it is serving.
-            string line = process.StandardOutput.ReadLine();
-            if (line == null) throw new InvalidOperationException("the stand-in did not start: " + arguments);
+            // The stand-in prints one line for each host it serves once it is serving; the rest of
+            // its output is read and dropped so that it never blocks on a full pipe.
+            int hosts = arguments.Split(' ').Count(a => a == "--mdns" || a == "--lan" || a == "--agent" || a == "--s150");
+            for (int i = 0; i < hosts; i++)
+            {
+                if (process.StandardOutput.ReadLine() == null) throw new InvalidOperationException("the stand-in did not start: " + arguments);
+            }
+            new System.Threading.Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
         }
 
         public void Dispose()

@@ -39,7 +39,7 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 string url;
                 // Only the root type goes to the root endpoint. Every other certificate type is
                 // posted to the server-certificate endpoint.
-                if (param.CertType == SslCertificationType.root)
+                if (param.CertType == UpdateSettingParam.CERT_TYPE.ROOT)
                 {
                     url = this.CreateRequestURL(scannerInfo, NetworkClient.CERT_ROOT_FILES);
                 }

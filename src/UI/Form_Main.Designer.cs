@@ -34,6 +34,7 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_AddCSV = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_AddMDNS = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_ConnectSetting = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_Refresh = new System.Windows.Forms.ToolStripButton();
             this.listView_Scanner = new System.Windows.Forms.ListView();
             this.columnHeader_DeviceName = new System.Windows.Forms.ColumnHeader();
             this.columnHeader_IPv4 = new System.Windows.Forms.ColumnHeader();
@@ -41,6 +42,7 @@ namespace DRScannerAdministrationTool.UI
             this.columnHeader_Port = new System.Windows.Forms.ColumnHeader();
             this.columnHeader_Connection = new System.Windows.Forms.ColumnHeader();
             this.columnHeader_SerialNumber = new System.Windows.Forms.ColumnHeader();
+            this.columnHeader_Result = new System.Windows.Forms.ColumnHeader();
             this.toolStrip_Command.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -52,6 +54,7 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_AddCSV,
             this.toolStripButton_AddMDNS,
             this.toolStripButton_ConnectSetting,
+            this.toolStripButton_Refresh,
             this.toolStripButton_Delete});
             this.toolStrip_Command.Location = new System.Drawing.Point(0, 0);
             this.toolStrip_Command.Name = "toolStrip_Command";
@@ -93,6 +96,13 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_ConnectSetting.Text = "接続設定";
             this.toolStripButton_ConnectSetting.Click += new System.EventHandler(this.ToolStripButton_ConnectSetting_Click);
             // 
+            // toolStripButton_Refresh
+            // 
+            this.toolStripButton_Refresh.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_Refresh.Name = "toolStripButton_Refresh";
+            this.toolStripButton_Refresh.Text = "スキャナー情報";
+            this.toolStripButton_Refresh.Click += new System.EventHandler(this.ToolStripButton_Refresh_Click);
+            // 
             // listView_Scanner
             // 
             this.listView_Scanner.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
@@ -101,7 +111,8 @@ namespace DRScannerAdministrationTool.UI
             this.columnHeader_IPv6,
             this.columnHeader_Port,
             this.columnHeader_Connection,
-            this.columnHeader_SerialNumber});
+            this.columnHeader_SerialNumber,
+            this.columnHeader_Result});
             this.listView_Scanner.Dock = System.Windows.Forms.DockStyle.Fill;
             this.listView_Scanner.FullRowSelect = true;
             this.listView_Scanner.HideSelection = false;
@@ -140,13 +151,18 @@ namespace DRScannerAdministrationTool.UI
             // columnHeader_SerialNumber
             // 
             this.columnHeader_SerialNumber.Text = "シリアル番号";
-            this.columnHeader_SerialNumber.Width = 220;
+            this.columnHeader_SerialNumber.Width = 120;
+            // 
+            // columnHeader_Result
+            // 
+            this.columnHeader_Result.Text = "結果";
+            this.columnHeader_Result.Width = 300;
             // 
             // Form_Main
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 20F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(884, 461);
+            this.ClientSize = new System.Drawing.Size(1084, 461);
             this.Controls.Add(this.listView_Scanner);
             this.Controls.Add(this.toolStrip_Command);
             this.Font = new System.Drawing.Font("Meiryo UI", 9F);
@@ -168,6 +184,8 @@ namespace DRScannerAdministrationTool.UI
         private System.Windows.Forms.ToolStripButton toolStripButton_AddCSV;
         private System.Windows.Forms.ToolStripButton toolStripButton_AddMDNS;
         private System.Windows.Forms.ToolStripButton toolStripButton_ConnectSetting;
+        private System.Windows.Forms.ToolStripButton toolStripButton_Refresh;
+        private System.Windows.Forms.ColumnHeader columnHeader_Result;
         private System.Windows.Forms.ListView listView_Scanner;
         private System.Windows.Forms.ColumnHeader columnHeader_DeviceName;
         private System.Windows.Forms.ColumnHeader columnHeader_IPv4;

@@ -3,11 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using System.Threading;
 using Newtonsoft.Json.Linq;
 
 using DRScannerAdministrationTool.Utility;
 using DRScannerAdministrationTool.Scanner;
 using DRScannerAdministrationTool.Properties;
+using DRScannerAdministrationTool.ResNetworkClient;
+using DRScannerAdministrationTool.ScannerPropertyD19;
 
 namespace DRScannerAdministrationTool.UI
 {
@@ -31,6 +34,11 @@ namespace DRScannerAdministrationTool.UI
         /// 登録済みスキャナー
         /// </summary>
         public List<ScannerInfo> ScannerInfoList { get; private set; } = new List<ScannerInfo>();
+
+        /// <summary>
+        /// The last refresh's outcome of each scanner, by ID (not stored).
+        /// </summary>
+        private readonly Dictionary<string, string> RefreshResults = new Dictionary<string, string>();
 
         public static string ScannerListFilePath
         {
@@ -62,6 +70,7 @@ namespace DRScannerAdministrationTool.UI
             toolStripButton_AddCSV.Text = Resources.Add_scanners_from_CSV_file;
             toolStripButton_AddMDNS.Text = Resources.Add_scanners_using_mDNS;
             toolStripButton_ConnectSetting.Text = Resources.Connection_settings;
+            toolStripButton_Refresh.Text = Resources.Scanner_information;
 
             columnHeader_DeviceName.Text = Resources.Scanner_name;
             columnHeader_IPv4.Text = Resources.IP_address_IPv4;
@@ -69,6 +78,7 @@ namespace DRScannerAdministrationTool.UI
             columnHeader_Port.Text = Resources.Port_number;
             columnHeader_Connection.Text = Resources.Connection_method;
             columnHeader_SerialNumber.Text = Resources.Serial_number;
+            columnHeader_Result.Text = Resources.Result;
         }
 
         /// <summary>
@@ -133,7 +143,8 @@ namespace DRScannerAdministrationTool.UI
                 scannerInfo.RowIndex = i;
                 ListViewItem item = new ListViewItem(new string[] {
                     scannerInfo.DeviceName, scannerInfo.IPv4, scannerInfo.IPv6, scannerInfo.PortNumber,
-                    scannerInfo.ConnectionMethod.ToString(), scannerInfo.SerialNumber });
+                    scannerInfo.ConnectionMethod.ToString(), scannerInfo.SerialNumber,
+                    RefreshResults.TryGetValue(scannerInfo.ID, out string result) ? result : "" });
                 item.Tag = scannerInfo;
                 listView_Scanner.Items.Add(item);
             }
@@ -151,11 +162,78 @@ namespace DRScannerAdministrationTool.UI
         /// <summary>
         /// Adds scanners to the list, saves and shows it.
         /// </summary>
-        private void AddScanners(IEnumerable<ScannerInfo> scannerInfos)
+        private void AddScanners(List<ScannerInfo> scannerInfos)
         {
             ScannerInfoList.AddRange(scannerInfos);
             SaveScannerList();
-            ShowScannerList();
+            RefreshScanners(scannerInfos);
+        }
+
+        /// <summary>
+        /// Reads each scanner's information into its data folder and shows its name, serial
+        /// number and outcome; a scanner that fails is reported on its row.
+        /// </summary>
+        private void RefreshScanners(List<ScannerInfo> scannerInfos)
+        {
+            Cursor = Cursors.WaitCursor;
+            try
+            {
+                foreach (ScannerInfo scannerInfo in scannerInfos)
+                {
+                    try
+                    {
+                        if (scannerInfo.ConnectionMethod == ScannerInfo.CONNECTION.LAN)
+                        {
+                            RefreshLanScanner(scannerInfo);
+                        }
+                        RefreshResults[scannerInfo.ID] = Resources.success;
+                    }
+                    catch (Exception ex)
+                    {
+                        Program.WriteLogException(ex);
+                        RefreshResults[scannerInfo.ID] = string.Format("{0} : {1}", Resources.Failure, ex.Message);
+                    }
+                }
+                SaveScannerList();
+                ShowScannerList();
+            }
+            finally
+            {
+                Cursor = Cursors.Default;
+            }
+        }
+
+        /// <summary>
+        /// The LAN scanner's resources, each stored under the data type Form_DetailInfo reads.
+        /// </summary>
+        private static readonly Dictionary<ScannerSettingsCtrl.DATA_TYPE, string> LanResources = new Dictionary<ScannerSettingsCtrl.DATA_TYPE, string>
+        {
+            { ScannerSettingsCtrl.DATA_TYPE.LAN_HARDWARE, NetworkClient.HARDWARE },
+            { ScannerSettingsCtrl.DATA_TYPE.LAN_DEVICE, NetworkClient.DEVICE },
+            { ScannerSettingsCtrl.DATA_TYPE.LAN_SCANCOUNT, NetworkClient.SCANCOUNT },
+            { ScannerSettingsCtrl.DATA_TYPE.LAN_ROLLERCOUNT, NetworkClient.ROLLER },
+            { ScannerSettingsCtrl.DATA_TYPE.LAN_VERSION, NetworkClient.VERSION },
+            { ScannerSettingsCtrl.DATA_TYPE.LAN_NW_V4, NetworkClient.NETWORK_V4 },
+            { ScannerSettingsCtrl.DATA_TYPE.LAN_NW_V6, NetworkClient.NETWORK_V6 },
+        };
+
+        private void RefreshLanScanner(ScannerInfo scannerInfo)
+        {
+            ProcessSettingForNetworkClient client = new ProcessSettingForNetworkClient();
+            if (!client.PingCheck(scannerInfo))
+            {
+                throw new Exception(Resources.PING_Failed);
+            }
+            foreach (KeyValuePair<ScannerSettingsCtrl.DATA_TYPE, string> resource in LanResources)
+            {
+                ScannerSettingsCtrl.Save_Data(resource.Key, scannerInfo.ID, client.GetInfoFromD19(scannerInfo, resource.Value));
+            }
+            ScannerSettingsCtrl.Save_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_SETTINGS, scannerInfo.ID, client.GetSetting(scannerInfo));
+            ScannerSettingsCtrl.Save_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_D19_LOCALIZE, scannerInfo.ID,
+                new ProcessLocalizeForNetworkClient().GetLocalize(scannerInfo, Thread.CurrentThread.CurrentUICulture.TwoLetterISOLanguageName));
+
+            scannerInfo.DeviceName = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_DEVICE, scannerInfo.ID).ToObject<Device>().Name;
+            scannerInfo.SerialNumber = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_HARDWARE, scannerInfo.ID).ToObject<Hardware>().Serial;
         }
 
         #endregion
@@ -174,7 +252,7 @@ namespace DRScannerAdministrationTool.UI
                 {
                     if (form.ShowDialog(this) == DialogResult.OK)
                     {
-                        AddScanners(new[] { form._ScannerInfo });
+                        AddScanners(new List<ScannerInfo> { form._ScannerInfo });
                     }
                 }
             }
@@ -260,6 +338,29 @@ namespace DRScannerAdministrationTool.UI
                     }
                 }
                 ShowScannerList();
+            }
+            catch (Exception ex)
+            {
+                Program.WriteLogException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 選択したスキャナーの情報を取得する
+        /// </summary>
+        private void ToolStripButton_Refresh_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
+                List<ScannerInfo> selected = SelectedScanners;
+                if (selected.Count == 0)
+                {
+                    MessageBox.Show(Resources.Please_select_a_scanner);
+                    return;
+                }
+                RefreshScanners(selected);
             }
             catch (Exception ex)
             {

@@ -1,6 +1,10 @@
 // Stand-in for the hosts the program talks to (run on this machine only):
 //   --mdns                  announces two scanners by mDNS (TXT records) to 224.0.0.251:5353,
 //                           only inside a network namespace that holds loopback alone.
+//   --lan PORT              a LAN scanner's web API on 127.0.0.1:PORT
+//   --password PW           the LAN scanner's password (default: empty)
+//   --serial SN             the scanner's serial number (default: LAN0001)
+//   --data DIR              where the stand-in keeps what it is sent (default: a new temp folder)
 // Options may be combined; the program runs until it is stopped.
 namespace ScannerStub;
 
@@ -9,12 +13,30 @@ public static class Program
     public static int Main(string[] args)
     {
         var tasks = new List<Task>();
+        string password = "", serial = "LAN0001";
+        string data = Path.Combine(Path.GetTempPath(), "scannerstub-" + Guid.NewGuid().ToString("N"));
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--password") password = args[i + 1];
+            if (args[i] == "--serial") serial = args[i + 1];
+            if (args[i] == "--data") data = args[i + 1];
+        }
         for (int i = 0; i < args.Length; i++)
         {
             switch (args[i])
             {
                 case "--mdns":
                     tasks.Add(Task.Run(MdnsAnnouncer.Run));
+                    break;
+                case "--lan":
+                    int lanPort = int.Parse(args[++i]);
+                    var lan = new LanScanner(Path.Combine(data, "lan"), password, serial);
+                    tasks.Add(Task.Run(() => Http.Serve(lanPort, "LAN scanner", lan.Handle)));
+                    break;
+                case "--password":
+                case "--serial":
+                case "--data":
+                    i++;
                     break;
                 default:
                     Console.Error.WriteLine("unknown option " + args[i]);
@@ -23,7 +45,7 @@ public static class Program
         }
         if (tasks.Count == 0)
         {
-            Console.Error.WriteLine("usage: ScannerStub [--mdns]");
+            Console.Error.WriteLine("usage: ScannerStub [--mdns] [--lan PORT] [--password PW] [--serial SN] [--data DIR]");
             return 2;
         }
         Task.WaitAny(tasks.ToArray());
