@@ -35,6 +35,7 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_AddMDNS = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_ConnectSetting = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_Refresh = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_Detail = new System.Windows.Forms.ToolStripButton();
             this.listView_Scanner = new System.Windows.Forms.ListView();
             this.columnHeader_DeviceName = new System.Windows.Forms.ColumnHeader();
             this.columnHeader_IPv4 = new System.Windows.Forms.ColumnHeader();
@@ -55,6 +56,7 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_AddMDNS,
             this.toolStripButton_ConnectSetting,
             this.toolStripButton_Refresh,
+            this.toolStripButton_Detail,
             this.toolStripButton_Delete});
             this.toolStrip_Command.Location = new System.Drawing.Point(0, 0);
             this.toolStrip_Command.Name = "toolStrip_Command";
@@ -102,6 +104,13 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_Refresh.Name = "toolStripButton_Refresh";
             this.toolStripButton_Refresh.Text = "スキャナー情報";
             this.toolStripButton_Refresh.Click += new System.EventHandler(this.ToolStripButton_Refresh_Click);
+            // 
+            // toolStripButton_Detail
+            // 
+            this.toolStripButton_Detail.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_Detail.Name = "toolStripButton_Detail";
+            this.toolStripButton_Detail.Text = "詳細情報";
+            this.toolStripButton_Detail.Click += new System.EventHandler(this.ToolStripButton_Detail_Click);
             // 
             // listView_Scanner
             // 
@@ -185,6 +194,7 @@ namespace DRScannerAdministrationTool.UI
         private System.Windows.Forms.ToolStripButton toolStripButton_AddMDNS;
         private System.Windows.Forms.ToolStripButton toolStripButton_ConnectSetting;
         private System.Windows.Forms.ToolStripButton toolStripButton_Refresh;
+        private System.Windows.Forms.ToolStripButton toolStripButton_Detail;
         private System.Windows.Forms.ColumnHeader columnHeader_Result;
         private System.Windows.Forms.ListView listView_Scanner;
         private System.Windows.Forms.ColumnHeader columnHeader_DeviceName;

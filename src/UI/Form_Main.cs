@@ -8,7 +8,9 @@ using Newtonsoft.Json.Linq;
 
 using DRScannerAdministrationTool.Utility;
 using DRScannerAdministrationTool.Scanner;
+using DRScannerAdministrationTool.Param;
 using DRScannerAdministrationTool.Properties;
+using DRScannerAdministrationTool.ResAgentClient;
 using DRScannerAdministrationTool.ResNetworkClient;
 using DRScannerAdministrationTool.ScannerPropertyD19;
 
@@ -71,6 +73,7 @@ namespace DRScannerAdministrationTool.UI
             toolStripButton_AddMDNS.Text = Resources.Add_scanners_using_mDNS;
             toolStripButton_ConnectSetting.Text = Resources.Connection_settings;
             toolStripButton_Refresh.Text = Resources.Scanner_information;
+            toolStripButton_Detail.Text = Resources.See_detailed_information;
 
             columnHeader_DeviceName.Text = Resources.Scanner_name;
             columnHeader_IPv4.Text = Resources.IP_address_IPv4;
@@ -135,6 +138,7 @@ namespace DRScannerAdministrationTool.UI
         /// </summary>
         private void ShowScannerList()
         {
+            List<ScannerInfo> selected = SelectedScanners;
             listView_Scanner.BeginUpdate();
             listView_Scanner.Items.Clear();
             for (int i = 0; i < ScannerInfoList.Count; i++)
@@ -146,7 +150,7 @@ namespace DRScannerAdministrationTool.UI
                     scannerInfo.ConnectionMethod.ToString(), scannerInfo.SerialNumber,
                     RefreshResults.TryGetValue(scannerInfo.ID, out string result) ? result : "" });
                 item.Tag = scannerInfo;
-                listView_Scanner.Items.Add(item);
+                listView_Scanner.Items.Add(item).Selected = selected.Contains(scannerInfo);
             }
             listView_Scanner.EndUpdate();
         }
@@ -185,6 +189,10 @@ namespace DRScannerAdministrationTool.UI
                         if (scannerInfo.ConnectionMethod == ScannerInfo.CONNECTION.LAN)
                         {
                             RefreshLanScanner(scannerInfo);
+                        }
+                        else
+                        {
+                            RefreshUsbScanner(scannerInfo);
                         }
                         RefreshResults[scannerInfo.ID] = Resources.success;
                     }
@@ -234,6 +242,39 @@ namespace DRScannerAdministrationTool.UI
 
             scannerInfo.DeviceName = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_DEVICE, scannerInfo.ID).ToObject<Device>().Name;
             scannerInfo.SerialNumber = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_HARDWARE, scannerInfo.ID).ToObject<Hardware>().Serial;
+        }
+
+        /// <summary>
+        /// The agent's service information (USB_AGENT), and the scanner's settings and localize
+        /// files, exported through the agent (USB_D19_SETTINGS, USB_D19_LOCALIZE).
+        /// </summary>
+        private void RefreshUsbScanner(ScannerInfo scannerInfo)
+        {
+            ProcessScannerServiceInfoForAgentClient client = new ProcessScannerServiceInfoForAgentClient();
+            JObject serviceInfo = JObject.Parse(client.GETRequest(client.CreateRequestURL(scannerInfo, AgentClient.SCANNERSERVICE_INFO_SCANNER), scannerInfo));
+            ScannerSettingsCtrl.Save_Data(ScannerSettingsCtrl.DATA_TYPE.USB_AGENT, scannerInfo.ID, serviceInfo);
+
+            string folder = Path.GetDirectoryName(Dir.CreateTempFileName(".json"));
+            try
+            {
+                ProcessScannerSettingFileForAgentClient settingFile = new ProcessScannerSettingFileForAgentClient();
+                foreach (var export in new[] {
+                    (PROCESS_TYPE.EXPORT_SCANNER_SETTING, ScannerSettingsCtrl.DATA_TYPE.USB_D19_SETTINGS),
+                    (PROCESS_TYPE.EXPORT_LOC, ScannerSettingsCtrl.DATA_TYPE.USB_D19_LOCALIZE) })
+                {
+                    ExportScannerSettingParam param = new ExportScannerSettingParam { OutputPath = folder, OutputFileName = export.Item2 + ".json" };
+                    settingFile.ExportScannerFile(scannerInfo, export.Item1, param, true);
+                    ScannerSettingsCtrl.Save_Data(export.Item2, scannerInfo.ID, JObject.Parse(File.ReadAllText(Path.Combine(folder, param.OutputFileName))));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+
+            ScannerAgentProperty.CeDeviceInfo device = client.GetCeDeviceInfo(serviceInfo);
+            scannerInfo.DeviceName = device.CeDvInfoDeviceName;
+            scannerInfo.SerialNumber = device.CeDvInfoSerialNumber;
         }
 
         #endregion
@@ -361,6 +402,32 @@ namespace DRScannerAdministrationTool.UI
                     return;
                 }
                 RefreshScanners(selected);
+            }
+            catch (Exception ex)
+            {
+                Program.WriteLogException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 選択したスキャナーの詳細情報
+        /// </summary>
+        private void ToolStripButton_Detail_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
+                List<ScannerInfo> selected = SelectedScanners;
+                if (selected.Count == 0)
+                {
+                    MessageBox.Show(Resources.Please_select_a_scanner);
+                    return;
+                }
+                using (Form_DetailInfo form = new Form_DetailInfo(selected))
+                {
+                    form.ShowDialog(this);
+                }
             }
             catch (Exception ex)
             {

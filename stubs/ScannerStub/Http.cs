@@ -13,9 +13,10 @@ public record Part(string Name, string FileName, byte[] Data)
 public static class Http
 {
     /// <summary>Serves http://127.0.0.1:port/ with the handler until the process ends.</summary>
-    public static void Serve(int port, string what, Action<HttpListenerContext> handler)
+    public static void Serve(int port, string what, Action<HttpListenerContext> handler, bool basicAuthentication = false)
     {
         var listener = new HttpListener();
+        if (basicAuthentication) listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
         listener.Prefixes.Add($"http://127.0.0.1:{port}/");
         listener.Start();
         Console.WriteLine($"{what}: http://127.0.0.1:{port}/");
