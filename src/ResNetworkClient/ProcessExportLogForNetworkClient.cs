@@ -156,9 +156,8 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                         (responseBytes[i + 4] == signatureBoundary[4]) && (responseBytes[i + 5] == signatureBoundary[5]) && (responseBytes[i + 6] == signatureBoundary[6]) && (responseBytes[i + 7] == signatureBoundary[7]) &&
                         (responseBytes[i + 8] == signatureBoundary[8]) && (responseBytes[i + 9] == signatureBoundary[9]))
                     {
-                        // The -1 drops only the LF before the dashes, so the CR of the CRLF stays
-                        // inside the exclusive end and is written to the file.
-                        endPos = i - 1;
+                        // The -2 drops the CRLF before the dashes.
+                        endPos = i - 2;
                         break;
                     }
                 }

@@ -109,7 +109,6 @@ namespace DRScannerAdministrationTool.UI
             Text = Properties.Resources.confirmation;
             //ラベル
             label_ConfirmationMsg.Text = Properties.Resources.Perform_the_following_processing_Is_it_OK;
-            label_ProcessName.Text = Properties.Resources.product_name + " :";
             label_Scanner.Text = Properties.Resources.Scanner + " :";
             //グリッド属性
             Column_NetworkV4_Ip.HeaderText = Properties.Resources.IP_address_IPv4;

@@ -36,6 +36,13 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_ConnectSetting = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_Refresh = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_Detail = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_ExportSetting = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_ExportJob = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_ExportLog = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_ImportSetting = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_ImportJob = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_ImportCertificate = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_VersionUp = new System.Windows.Forms.ToolStripButton();
             this.listView_Scanner = new System.Windows.Forms.ListView();
             this.columnHeader_DeviceName = new System.Windows.Forms.ColumnHeader();
             this.columnHeader_IPv4 = new System.Windows.Forms.ColumnHeader();
@@ -50,6 +57,7 @@ namespace DRScannerAdministrationTool.UI
             // toolStrip_Command
             // 
             this.toolStrip_Command.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.toolStrip_Command.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             this.toolStrip_Command.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.toolStripButton_Add,
             this.toolStripButton_AddCSV,
@@ -57,6 +65,13 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_ConnectSetting,
             this.toolStripButton_Refresh,
             this.toolStripButton_Detail,
+            this.toolStripButton_ExportSetting,
+            this.toolStripButton_ExportJob,
+            this.toolStripButton_ExportLog,
+            this.toolStripButton_ImportSetting,
+            this.toolStripButton_ImportJob,
+            this.toolStripButton_ImportCertificate,
+            this.toolStripButton_VersionUp,
             this.toolStripButton_Delete});
             this.toolStrip_Command.Location = new System.Drawing.Point(0, 0);
             this.toolStrip_Command.Name = "toolStrip_Command";
@@ -111,6 +126,55 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_Detail.Name = "toolStripButton_Detail";
             this.toolStripButton_Detail.Text = "詳細情報";
             this.toolStripButton_Detail.Click += new System.EventHandler(this.ToolStripButton_Detail_Click);
+            // 
+            // toolStripButton_ExportSetting
+            // 
+            this.toolStripButton_ExportSetting.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_ExportSetting.Name = "toolStripButton_ExportSetting";
+            this.toolStripButton_ExportSetting.Text = "設定エクスポート";
+            this.toolStripButton_ExportSetting.Click += new System.EventHandler(this.ToolStripButton_ExportSetting_Click);
+            // 
+            // toolStripButton_ExportJob
+            // 
+            this.toolStripButton_ExportJob.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_ExportJob.Name = "toolStripButton_ExportJob";
+            this.toolStripButton_ExportJob.Text = "ジョブエクスポート";
+            this.toolStripButton_ExportJob.Click += new System.EventHandler(this.ToolStripButton_ExportJob_Click);
+            // 
+            // toolStripButton_ExportLog
+            // 
+            this.toolStripButton_ExportLog.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_ExportLog.Name = "toolStripButton_ExportLog";
+            this.toolStripButton_ExportLog.Text = "ログエクスポート";
+            this.toolStripButton_ExportLog.Click += new System.EventHandler(this.ToolStripButton_ExportLog_Click);
+            // 
+            // toolStripButton_ImportSetting
+            // 
+            this.toolStripButton_ImportSetting.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_ImportSetting.Name = "toolStripButton_ImportSetting";
+            this.toolStripButton_ImportSetting.Text = "設定インポート";
+            this.toolStripButton_ImportSetting.Click += new System.EventHandler(this.ToolStripButton_ImportSetting_Click);
+            // 
+            // toolStripButton_ImportJob
+            // 
+            this.toolStripButton_ImportJob.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_ImportJob.Name = "toolStripButton_ImportJob";
+            this.toolStripButton_ImportJob.Text = "ジョブインポート";
+            this.toolStripButton_ImportJob.Click += new System.EventHandler(this.ToolStripButton_ImportJob_Click);
+            // 
+            // toolStripButton_ImportCertificate
+            // 
+            this.toolStripButton_ImportCertificate.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_ImportCertificate.Name = "toolStripButton_ImportCertificate";
+            this.toolStripButton_ImportCertificate.Text = "証明書インポート";
+            this.toolStripButton_ImportCertificate.Click += new System.EventHandler(this.ToolStripButton_ImportCertificate_Click);
+            // 
+            // toolStripButton_VersionUp
+            // 
+            this.toolStripButton_VersionUp.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_VersionUp.Name = "toolStripButton_VersionUp";
+            this.toolStripButton_VersionUp.Text = "バージョンアップ";
+            this.toolStripButton_VersionUp.Click += new System.EventHandler(this.ToolStripButton_VersionUp_Click);
             // 
             // listView_Scanner
             // 
@@ -195,6 +259,13 @@ namespace DRScannerAdministrationTool.UI
         private System.Windows.Forms.ToolStripButton toolStripButton_ConnectSetting;
         private System.Windows.Forms.ToolStripButton toolStripButton_Refresh;
         private System.Windows.Forms.ToolStripButton toolStripButton_Detail;
+        private System.Windows.Forms.ToolStripButton toolStripButton_ExportSetting;
+        private System.Windows.Forms.ToolStripButton toolStripButton_ExportJob;
+        private System.Windows.Forms.ToolStripButton toolStripButton_ExportLog;
+        private System.Windows.Forms.ToolStripButton toolStripButton_ImportSetting;
+        private System.Windows.Forms.ToolStripButton toolStripButton_ImportJob;
+        private System.Windows.Forms.ToolStripButton toolStripButton_ImportCertificate;
+        private System.Windows.Forms.ToolStripButton toolStripButton_VersionUp;
         private System.Windows.Forms.ColumnHeader columnHeader_Result;
         private System.Windows.Forms.ListView listView_Scanner;
         private System.Windows.Forms.ColumnHeader columnHeader_DeviceName;

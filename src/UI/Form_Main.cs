@@ -74,6 +74,13 @@ namespace DRScannerAdministrationTool.UI
             toolStripButton_ConnectSetting.Text = Resources.Connection_settings;
             toolStripButton_Refresh.Text = Resources.Scanner_information;
             toolStripButton_Detail.Text = Resources.See_detailed_information;
+            toolStripButton_ExportSetting.Text = Resources.Export_scanner_settings;
+            toolStripButton_ExportJob.Text = Resources.Export_jobs;
+            toolStripButton_ExportLog.Text = Resources.Export_logs;
+            toolStripButton_ImportSetting.Text = Resources.Import_scanner_settings;
+            toolStripButton_ImportJob.Text = Resources.Import_jobs;
+            toolStripButton_ImportCertificate.Text = Resources.Import_certificate;
+            toolStripButton_VersionUp.Text = Resources.Version_upgrade;
 
             columnHeader_DeviceName.Text = Resources.Scanner_name;
             columnHeader_IPv4.Text = Resources.IP_address_IPv4;
@@ -435,6 +442,202 @@ namespace DRScannerAdministrationTool.UI
                 MessageBox.Show(ex.Message);
             }
         }
+
+        #region エクスポート・インポート
+
+        /// <summary>
+        /// The selected scanners, or null after telling the user to select one.
+        /// </summary>
+        private List<ScannerInfo> SelectedScannersOrWarn()
+        {
+            List<ScannerInfo> selected = SelectedScanners;
+            if (selected.Count == 0)
+            {
+                MessageBox.Show(Resources.Please_select_a_scanner);
+                return null;
+            }
+            return selected;
+        }
+
+        /// <summary>
+        /// Asks for the output folder, then runs the export on the selected scanners.
+        /// </summary>
+        private void Export(PROCESS_TYPE processType, string processName)
+        {
+            List<ScannerInfo> selected = SelectedScannersOrWarn();
+            if (selected == null)
+            {
+                return;
+            }
+            using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                ExportScannerSettingParam param = new ExportScannerSettingParam { ProcessType = processType, ProcessName = processName, OutputPath = dialog.SelectedPath };
+                using (Form_Confirmation form = new Form_Confirmation(selected, param))
+                {
+                    form.ShowDialog(this);
+                }
+            }
+        }
+
+        private void Import(List<ScannerInfo> selected, UpdateSettingParam param)
+        {
+            using (Form_Confirmation form = new Form_Confirmation(selected, param))
+            {
+                form.ShowDialog(this);
+            }
+        }
+
+        /// <summary>
+        /// Import jobs or version-up: the file for each kind of selected scanner, then the run.
+        /// </summary>
+        private void RunUpdate(UPDATETYPE updateType)
+        {
+            List<ScannerInfo> selected = SelectedScannersOrWarn();
+            if (selected == null)
+            {
+                return;
+            }
+            using (Form_UpdateSetting form = new Form_UpdateSetting(updateType,
+                selected.Any(s => s.ConnectionMethod == ScannerInfo.CONNECTION.USB), selected.Any(s => s.ConnectionMethod == ScannerInfo.CONNECTION.LAN)))
+            {
+                if (form.ShowDialog(this) == DialogResult.OK)
+                {
+                    Import(selected, form.ProcessInfo);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A .pfx or .p12 file is a server certificate and asks for its password; any other file
+        /// is a root certificate. The file is sent from a folder of its own.
+        /// </summary>
+        private void ImportCertificate()
+        {
+            List<ScannerInfo> selected = SelectedScannersOrWarn();
+            if (selected == null)
+            {
+                return;
+            }
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = Resources.File_selection, Filter = Resources.Import_file + "(*.cer;*.crt;*.pem;*.der;*.pfx;*.p12)|*.cer;*.crt;*.pem;*.der;*.pfx;*.p12" })
+            {
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                {
+                    return;
+                }
+                string extension = Path.GetExtension(dialog.FileName).ToLower();
+                UpdateSettingParam param = new UpdateSettingParam
+                {
+                    ProcessType = PROCESS_TYPE.IMPORT_CERTIFICATE,
+                    ProcessName = Resources.Import_certificate,
+                    UpdateType = UPDATETYPE.SETTINGFILE,
+                    UpdateSubTypeForSettingsFile = UPDATESUBTYPE_SETTING_FILE.SCANNER_CERTIFICATE,
+                    CertType = extension == ".pfx" || extension == ".p12" ? UpdateSettingParam.CERT_TYPE.SERVER : UpdateSettingParam.CERT_TYPE.ROOT,
+                };
+                if (param.CertType == UpdateSettingParam.CERT_TYPE.SERVER)
+                {
+                    param.Password = AskPassword(Path.GetFileName(dialog.FileName));
+                    if (param.Password == null)
+                    {
+                        return;
+                    }
+                }
+                param.FolderPath = Path.GetDirectoryName(Dir.CreateTempFileName(extension));
+                param.FileName = Path.Combine(param.FolderPath, Path.GetFileName(dialog.FileName));
+                param.NetworkFilePath = param.FileName;
+                File.Copy(dialog.FileName, param.FileName);
+                Import(selected, param);
+            }
+        }
+
+        /// <summary>
+        /// The password typed, or null when cancelled.
+        /// </summary>
+        private string AskPassword(string title)
+        {
+            using (Form form = new Form { Text = title, Font = Font, FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, StartPosition = FormStartPosition.CenterParent, ClientSize = new System.Drawing.Size(320, 90) })
+            {
+                Label label = new Label { Text = Resources.password, Location = new System.Drawing.Point(10, 14), AutoSize = true };
+                TextBox textBox = new TextBox { Name = "textBox_Password", UseSystemPasswordChar = true, Location = new System.Drawing.Point(110, 10), Width = 200 };
+                Button ok = new Button { Text = Resources.OK, DialogResult = DialogResult.OK, Location = new System.Drawing.Point(150, 50), Size = new System.Drawing.Size(75, 30) };
+                Button cancel = new Button { Text = Resources.Cancel, DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(235, 50), Size = new System.Drawing.Size(75, 30) };
+                form.Controls.AddRange(new Control[] { label, textBox, ok, cancel });
+                form.AcceptButton = ok;
+                form.CancelButton = cancel;
+                return form.ShowDialog(this) == DialogResult.OK ? textBox.Text : null;
+            }
+        }
+
+        private void ToolStripButton_ExportSetting_Click(object sender, EventArgs e)
+        {
+            RunCommand(() => Export(PROCESS_TYPE.EXPORT_SCANNER_SETTING, Resources.Export_scanner_settings));
+        }
+
+        private void ToolStripButton_ExportJob_Click(object sender, EventArgs e)
+        {
+            RunCommand(() => Export(PROCESS_TYPE.EXPORT_JOB, Resources.Export_jobs));
+        }
+
+        private void ToolStripButton_ExportLog_Click(object sender, EventArgs e)
+        {
+            RunCommand(() => Export(PROCESS_TYPE.EXPORT_LOG, Resources.Export_logs));
+        }
+
+        private void ToolStripButton_ImportSetting_Click(object sender, EventArgs e)
+        {
+            RunCommand(() =>
+            {
+                List<ScannerInfo> selected = SelectedScannersOrWarn();
+                if (selected == null)
+                {
+                    return;
+                }
+                using (Form_ImportScannerSetting form = new Form_ImportScannerSetting())
+                {
+                    if (form.ShowDialog(this) == DialogResult.OK)
+                    {
+                        Import(selected, form.SettingParam);
+                    }
+                }
+            });
+        }
+
+        private void ToolStripButton_ImportJob_Click(object sender, EventArgs e)
+        {
+            RunCommand(() => RunUpdate(UPDATETYPE.SETTINGFILE));
+        }
+
+        private void ToolStripButton_VersionUp_Click(object sender, EventArgs e)
+        {
+            RunCommand(() => RunUpdate(UPDATETYPE.VERSION_UP));
+        }
+
+        private void ToolStripButton_ImportCertificate_Click(object sender, EventArgs e)
+        {
+            RunCommand(ImportCertificate);
+        }
+
+        /// <summary>
+        /// Logs the command and shows what it throws.
+        /// </summary>
+        private void RunCommand(Action command)
+        {
+            try
+            {
+                Program.WriteLogOperation(command.Method.Name);
+                command();
+            }
+            catch (Exception ex)
+            {
+                Program.WriteLogException(ex);
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        #endregion
 
         /// <summary>
         /// 選択したスキャナーを削除する

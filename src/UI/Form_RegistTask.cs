@@ -256,12 +256,12 @@ namespace DRScannerAdministrationTool.UI
             }
             finally
             {
-                if (taskService != null)
+                if (taskService != null && System.Runtime.InteropServices.Marshal.IsComObject(taskService))
                 {
                     // The COM objects are released whether or not registration succeeded.
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(taskService);
                 }
-                if (taskFolder != null)
+                if (taskFolder != null && System.Runtime.InteropServices.Marshal.IsComObject(taskFolder))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(taskFolder);
                 }
@@ -306,7 +306,7 @@ namespace DRScannerAdministrationTool.UI
                     }
                     finally
                     {
-                        if (task != null)
+                        if (task != null && System.Runtime.InteropServices.Marshal.IsComObject(task))
                         {
                             // Each task's COM object is released as soon as it has been checked,
                             // including the one matched before the break.
@@ -323,15 +323,15 @@ namespace DRScannerAdministrationTool.UI
             }
             finally
             {
-                if (taskCollection != null)
+                if (taskCollection != null && System.Runtime.InteropServices.Marshal.IsComObject(taskCollection))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(taskCollection);
                 }
-                if (taskService != null)
+                if (taskService != null && System.Runtime.InteropServices.Marshal.IsComObject(taskService))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(taskService);
                 }
-                if (taskFolder != null)
+                if (taskFolder != null && System.Runtime.InteropServices.Marshal.IsComObject(taskFolder))
                 {
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(taskFolder);
                 }
