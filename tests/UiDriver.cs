@@ -129,7 +129,7 @@ namespace DRScannerAdministrationTool.Tests
             });
             // The stand-in prints one line for each host it serves once it is serving; the rest of
             // its output is read and dropped so that it never blocks on a full pipe.
-            int hosts = arguments.Split(' ').Count(a => a == "--mdns" || a == "--lan" || a == "--agent" || a == "--s150");
+            int hosts = arguments.Split(' ').Count(a => a == "--mdns" || a == "--lan" || a == "--agent" || a == "--webmenu");
             for (int i = 0; i < hosts; i++)
             {
                 if (process.StandardOutput.ReadLine() == null) throw new InvalidOperationException("the stand-in did not start: " + arguments);

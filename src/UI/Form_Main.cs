@@ -239,6 +239,18 @@ namespace DRScannerAdministrationTool.UI
             {
                 throw new Exception(Resources.PING_Failed);
             }
+            // The second family answers on its web menu; its hardware data routes it to WebMenuClient.
+            ResNetworkClientForS150.WebApiClient webMenu = new ResNetworkClientForS150.WebApiClient { ServerUrl = ResNetworkClientForS150.WebMenuClient.CreateURL(scannerInfo, ResNetworkClientForS150.WebMenuClient.DEVICE) };
+            if (webMenu.GET() && webMenu.RespBodyStr != null)
+            {
+                JObject hardware = JObject.Parse(webMenu.RespBodyStr);
+                ScannerSettingsCtrl.Save_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_D06_HARDWARE, scannerInfo.ID, hardware);
+                scannerInfo.DeviceName = (string)hardware["product_id"];
+                scannerInfo.SerialNumber = (string)hardware["serial_number"];
+                return;
+            }
+            ScannerSettingsCtrl.Delete_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_D06_HARDWARE, scannerInfo.ID);
+
             foreach (KeyValuePair<ScannerSettingsCtrl.DATA_TYPE, string> resource in LanResources)
             {
                 ScannerSettingsCtrl.Save_Data(resource.Key, scannerInfo.ID, client.GetInfoFromD19(scannerInfo, resource.Value));

@@ -58,7 +58,7 @@ public static class Http
     /// <summary>The parts of a multipart/form-data body.</summary>
     public static List<Part> Multipart(HttpListenerRequest request, byte[] body)
     {
-        string boundary = "--" + request.ContentType.Split("boundary=")[1].Trim('"');
+        string boundary = "--" + System.Text.RegularExpressions.Regex.Match(request.ContentType, "boundary\\s*=\\s*\"?([^\";]+)", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Groups[1].Value;
         byte[] mark = Encoding.ASCII.GetBytes(boundary);
         var parts = new List<Part>();
         int pos = IndexOf(body, mark, 0);
@@ -79,11 +79,13 @@ public static class Http
 
     private static string Attribute(string headers, string name)
     {
-        string key = " " + name + "=\"";
+        string key = " " + name + "=";
         int i = headers.IndexOf(key, StringComparison.Ordinal);
         if (i < 0) return null;
         i += key.Length;
-        return headers[i..headers.IndexOf('"', i)];
+        if (headers[i] == '"') return headers[(i + 1)..headers.IndexOf('"', i + 1)];
+        int end = headers.IndexOfAny(new[] { ';', '\r', '\n' }, i);
+        return headers[i..(end < 0 ? headers.Length : end)];
     }
 
     public static int IndexOf(byte[] data, byte[] pattern, int from)

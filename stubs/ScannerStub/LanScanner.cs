@@ -66,6 +66,11 @@ public class LanScanner
         string sid = request.QueryString["sid"];
         byte[] body = Http.Body(request);
         Console.WriteLine($"LAN {request.HttpMethod} {path}");
+        if (!path.StartsWith("/api/"))
+        {
+            response.StatusCode = 404;
+            return;
+        }
 
         if (path.StartsWith("/api/localize/"))
         {

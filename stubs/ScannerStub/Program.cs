@@ -7,6 +7,7 @@
 //   --agent PORT            a USB scanner's agent on 127.0.0.1:PORT
 //   --scanner-password PW   the USB scanner's password: files it sends are encrypted with it
 //   --user NAME --user-password PW   the agent asks for Basic authentication with these
+//   --webmenu PORT          the second LAN family's web menu on 127.0.0.1:PORT (job password: --scanner-password)
 //   --data DIR              where the stand-in keeps what it is sent (default: a new temp folder)
 // Options may be combined; the program runs until it is stopped.
 namespace ScannerStub;
@@ -44,6 +45,11 @@ public static class Program
                     var agent = new AgentScanner(Path.Combine(data, "agent"), scannerPassword, user, userPassword, serial);
                     tasks.Add(Task.Run(() => Http.Serve(agentPort, "USB agent", agent.Handle, agent.RequiresLogin)));
                     break;
+                case "--webmenu":
+                    int webMenuPort = int.Parse(args[++i]);
+                    var webMenu = new WebMenuScanner(Path.Combine(data, "webmenu"), scannerPassword, serial);
+                    tasks.Add(Task.Run(() => Http.Serve(webMenuPort, "Web menu", webMenu.Handle)));
+                    break;
                 case "--scanner-password":
                 case "--user":
                 case "--user-password":
@@ -59,7 +65,7 @@ public static class Program
         }
         if (tasks.Count == 0)
         {
-            Console.Error.WriteLine("usage: ScannerStub [--mdns] [--lan PORT] [--password PW] [--agent PORT] [--scanner-password PW] [--user NAME --user-password PW] [--serial SN] [--data DIR]");
+            Console.Error.WriteLine("usage: ScannerStub [--mdns] [--lan PORT] [--password PW] [--agent PORT] [--scanner-password PW] [--user NAME --user-password PW] [--webmenu PORT] [--serial SN] [--data DIR]");
             return 2;
         }
         Task.WaitAny(tasks.ToArray());
