@@ -8,18 +8,12 @@ using System.Reflection;
 using System.Data;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using DRScannerAdministrationTool.DataManager;
 using DRScannerAdministrationTool.ResAgentClient;
 using DRScannerAdministrationTool.Param;
 using DRScannerAdministrationTool.SMTP;
 using DRScannerAdministrationTool.Utility;
-using DRScannerAdministrationTool.Response.Network;
-using DRScannerAdministrationTool.Response.AIO;
 using DRScannerAdministrationTool.Scanner;
 using DRScannerAdministrationTool.ResNetworkClient;
-using DRScannerAdministrationTool.Setting;
-using DRScannerAdministrationTool.ResNetworkClientForS150.Constants;
-using DRScannerAdministrationTool.ResNetworkClientForS150.Response;
 using DRScannerAdministrationTool.ResNetworkClientForS150;
 using System.Reflection.Emit;
 using System.Windows.Forms;
@@ -34,7 +28,7 @@ namespace DRScannerAdministrationTool
         /// <summary>
         /// Key used to encrypt and decrypt stored passwords
         /// </summary>
-        private const string CRYPT_KEY = "<CRYPT_KEY_PLACEHOLDER>";
+        private const string CRYPT_KEY = UI.Form_RegistTask.PasswordAesKey;
 
         private ExportScannerSettingParam _ExportScannerSettingParam;
         private UpdateSettingParam _UpdateSettingParam;

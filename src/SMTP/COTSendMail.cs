@@ -145,7 +145,7 @@ namespace DRScannerAdministrationTool.SMTP
                 foreach (string path in FileList)
                 {
                     //Content-Type: image/jpeg; name="xxxx.jpg"; Content-Disposition: attachment; filename*=UTF-8''xxxx.jpg;
-                    MimePart mimeTemp = new MimePart(COTSendMailUtility.GetMIMEType(Path.GetExtension(path)), Path.GetExtension(path))
+                    MimePart mimeTemp = new MimePart(COTSendMailUtility.GetMIMEType(Path.GetExtension(path)))
                     {
                         Content = new MimeContent(File.OpenRead(path), ContentEncoding.Default),
                         ContentDisposition = new ContentDisposition

@@ -43,6 +43,7 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_ImportJob = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_ImportCertificate = new System.Windows.Forms.ToolStripButton();
             this.toolStripButton_VersionUp = new System.Windows.Forms.ToolStripButton();
+            this.toolStripButton_TaskLogs = new System.Windows.Forms.ToolStripButton();
             this.listView_Scanner = new System.Windows.Forms.ListView();
             this.columnHeader_DeviceName = new System.Windows.Forms.ColumnHeader();
             this.columnHeader_IPv4 = new System.Windows.Forms.ColumnHeader();
@@ -72,6 +73,7 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_ImportJob,
             this.toolStripButton_ImportCertificate,
             this.toolStripButton_VersionUp,
+            this.toolStripButton_TaskLogs,
             this.toolStripButton_Delete});
             this.toolStrip_Command.Location = new System.Drawing.Point(0, 0);
             this.toolStrip_Command.Name = "toolStrip_Command";
@@ -176,6 +178,13 @@ namespace DRScannerAdministrationTool.UI
             this.toolStripButton_VersionUp.Text = "バージョンアップ";
             this.toolStripButton_VersionUp.Click += new System.EventHandler(this.ToolStripButton_VersionUp_Click);
             // 
+            // toolStripButton_TaskLogs
+            // 
+            this.toolStripButton_TaskLogs.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.toolStripButton_TaskLogs.Name = "toolStripButton_TaskLogs";
+            this.toolStripButton_TaskLogs.Text = "タスク結果";
+            this.toolStripButton_TaskLogs.Click += new System.EventHandler(this.ToolStripButton_TaskLogs_Click);
+            // 
             // listView_Scanner
             // 
             this.listView_Scanner.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
@@ -266,6 +275,7 @@ namespace DRScannerAdministrationTool.UI
         private System.Windows.Forms.ToolStripButton toolStripButton_ImportJob;
         private System.Windows.Forms.ToolStripButton toolStripButton_ImportCertificate;
         private System.Windows.Forms.ToolStripButton toolStripButton_VersionUp;
+        private System.Windows.Forms.ToolStripButton toolStripButton_TaskLogs;
         private System.Windows.Forms.ColumnHeader columnHeader_Result;
         private System.Windows.Forms.ListView listView_Scanner;
         private System.Windows.Forms.ColumnHeader columnHeader_DeviceName;

@@ -25,7 +25,7 @@ namespace DRScannerAdministrationTool.UI
         /// <summary>
         /// Key the stored passwords are encrypted with, as in the task files.
         /// </summary>
-        private const string PasswordAesKey = "AES_KEY_PLACEHOLDER";
+        private const string PasswordAesKey = Form_RegistTask.PasswordAesKey;
 
         /// <summary>
         /// The ScannerInfo properties that are stored encrypted.
@@ -57,6 +57,25 @@ namespace DRScannerAdministrationTool.UI
                 LoadScannerList();
                 ShowScannerList();
             }
+            else
+            {
+                // Windowless run of the task file named on the command line, once the message
+                // loop has started; then the program ends.
+                Application.Idle += RunTask;
+            }
+        }
+
+        private void RunTask(object sender, EventArgs e)
+        {
+            Application.Idle -= RunTask;
+            try
+            {
+                new TaskProcessMain().TaskProcess();
+            }
+            finally
+            {
+                Application.Exit();
+            }
         }
 
         /// <summary>
@@ -81,6 +100,7 @@ namespace DRScannerAdministrationTool.UI
             toolStripButton_ImportJob.Text = Resources.Import_jobs;
             toolStripButton_ImportCertificate.Text = Resources.Import_certificate;
             toolStripButton_VersionUp.Text = Resources.Version_upgrade;
+            toolStripButton_TaskLogs.Text = Resources.Task_result;
 
             columnHeader_DeviceName.Text = Resources.Scanner_name;
             columnHeader_IPv4.Text = Resources.IP_address_IPv4;
@@ -630,6 +650,17 @@ namespace DRScannerAdministrationTool.UI
         private void ToolStripButton_ImportCertificate_Click(object sender, EventArgs e)
         {
             RunCommand(ImportCertificate);
+        }
+
+        private void ToolStripButton_TaskLogs_Click(object sender, EventArgs e)
+        {
+            RunCommand(() =>
+            {
+                using (Form_TaskLogsViewer form = new Form_TaskLogsViewer())
+                {
+                    form.ShowDialog(this);
+                }
+            });
         }
 
         /// <summary>

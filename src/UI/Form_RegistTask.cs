@@ -12,7 +12,7 @@ namespace DRScannerAdministrationTool.UI
         /// This key encrypts every password written by this form and decrypts the saved SMTP
         /// password in LoadSMTPSetting. Changing it makes files written earlier undecryptable.
         /// </summary>
-        private const string PasswordAesKey = "AES_KEY_PLACEHOLDER";
+        internal const string PasswordAesKey = "AES_KEY_PLACEHOLDER";
 
         public string TaskID        { get; set; }
         public DRScannerAdministrationTool.Param.PROCESS_TYPE ProcessType { get; set; }

@@ -76,7 +76,7 @@ namespace DRScannerAdministrationTool.UI
                 };
                 this.treeView_LogFiles.Nodes.Add(node);
 
-                foreach (string path in Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Northwind Imaging\DRAdminTool\TaskLogs"), "*.csv", SearchOption.TopDirectoryOnly))
+                foreach (string path in Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Selnevel Electronics\DRAdminTool\TaskLogs"), "*.csv", SearchOption.TopDirectoryOnly))
                 {
                     string fileName = Path.GetFileNameWithoutExtension(path);
                     // The first ten characters of each log file name must be an hour stamp in
