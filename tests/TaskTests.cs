@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DRScannerAdministrationTool.Param;
+using DRScannerAdministrationTool.Scanner;
+using DRScannerAdministrationTool.UI;
+using DRScannerAdministrationTool.Utility;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace DRScannerAdministrationTool.Tests
+{
+    public class TaskTests
+    {
+        private static readonly string TaskFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Selnevel Electronics", "DRAdminTool", "Task");
+        private static readonly string TaskLogFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Selnevel Electronics", "DRAdminTool", "TaskLogs");
+
+        /// <summary>Starts the program as the scheduler would, with the task file, and waits for it to end.</summary>
+        private static int RunProgram(string taskFile)
+        {
+            // The program as built, with the logging stand-in beside it.
+            string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Form_Main).Assembly.Location), "..", "..", "..", "..", "src", "bin", "Debug", "net48", "DRScannerAdministrationTool.exe"));
+            var start = new ProcessStartInfo("mono", $"\"{exe}\" {taskFile}") { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(exe) };
+            using (var process = Process.Start(start))
+            {
+                Assert.True(process.WaitForExit(120000), "the windowless run did not end");
+                return process.ExitCode;
+            }
+        }
+
+        private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes)));
+        }
+
+        [Fact]
+        public void SmtpTestMailReachesTheMailServer()
+        {
+            var received = new System.Text.StringBuilder();
+            var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:8025") { UseShellExecute = false, RedirectStandardOutput = true });
+            server.OutputDataReceived += (s, e) => { lock (received) received.AppendLine(e.Data); };
+            server.BeginOutputReadLine();
+            try
+            {
+                System.Threading.Thread.Sleep(1500);
+                using (var form = new Form_TaskSMTPSetting())
+                using (var ui = new UiDriver().Answer(DialogResult.OK))
+                {
+                    form.Show();
+                    UiDriver.Field<TextBox>(form, "textBox_Server").Text = "127.0.0.1";
+                    UiDriver.Field<NumericUpDown>(form, "numericUpDown_Port").Value = 8025;
+                    UiDriver.Field<TextBox>(form, "textBox_Account").Text = "admin@example.org";
+                    UiDriver.Field<TextBox>(form, "textBox_To").Text = "operator@example.org";
+                    UiDriver.Field<ComboBox>(form, "comboBox_Method").SelectedIndex = 3;
+                    UiDriver.Click(form, "button_Test");
+                    Assert.True(ui.Done);
+                    Assert.Contains(Properties.Resources.MSG_Send_Success, ui.MessageTexts.Single());
+                }
+                var waited = Stopwatch.StartNew();
+                while (!received.ToString().Contains(Properties.Resources.SMTP_send_test_Title) && waited.Elapsed < TimeSpan.FromSeconds(10))
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Contains("operator@example.org", received.ToString());
+                Assert.Contains(Properties.Resources.SMTP_send_test_Title, received.ToString());
+            }
+            finally
+            {
+                server.Kill();
+            }
+        }
+
+        [Fact]
+        public void ReservedExportTaskIsKeptByTheScheduler_TheWindowlessRunExportsLogsAndSkipsACompletedScanner()
+        {
+            string scheduler = Path.Combine(Path.GetTempPath(), "scheduler-" + Guid.NewGuid().ToString("N"));
+            string output = Path.GetDirectoryName(Dir.CreateTempFileName(".json"));
+            Environment.SetEnvironmentVariable("TASKSCHEDULER_STUB_DIR", scheduler);
+            string taskName = "nightly " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            using (new StandIn("--lan 18095 --password pw --serial TASK01"))
+            {
+                var scanners = new List<ScannerInfo> { LanScannerTests.LanScanner(18095, "pw") };
+                var param = new ExportScannerSettingParam { ProcessType = PROCESS_TYPE.EXPORT_SCANNER_SETTING, ProcessName = "Export", OutputPath = output };
+                using (var form = new Form_Confirmation(scanners, param))
+                using (var ui = new UiDriver()
+                    .On<Form_RegistTask>(f =>
+                    {
+                        UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
+                        UiDriver.Click(f, "button_OK");
+                    })
+                    // Under Mono the OK button's DialogResult starts the close, and its confirmation,
+                    // before the click handler's success message.
+                    .Answer(DialogResult.Yes)
+                    .Answer(DialogResult.OK))
+                {
+                    form.Show();
+                    UiDriver.Click(form, "button_Register");
+                    Assert.True(ui.Done);
+                }
+
+                var task = new TaskScheduler.TaskScheduler().GetFolder("DR-Scanner Admin").GetTasks(0).Cast<TaskScheduler.RegisteredTask>().Single(t => t.Name == taskName);
+                string taskFile = task.Definition.Actions.Exec.Single().Arguments;
+                JObject stored = JObject.Parse(File.ReadAllText(Path.Combine(TaskFolder, taskFile)));
+                Assert.Equal("pw", COTCrypt.DecryptString((string)stored["scanner_info"][0]["password"], Form_RegistTask.PasswordAesKey));
+
+                Assert.Equal(0, RunProgram(taskFile));
+                Assert.Single(Directory.GetFiles(output, "DATA_*.json"));
+                string log = Directory.GetFiles(TaskLogFolder, "*.csv").OrderBy(File.GetLastWriteTime).Last();
+                Assert.Contains(taskName, File.ReadAllText(log));
+                Assert.Contains(Properties.Resources.MSG_task_completed + " :", File.ReadAllText(log));
+
+                Assert.Equal(0, RunProgram(taskFile));
+                Assert.Single(Directory.GetFiles(output, "DATA_*.json"));
+
+                // The main window's task-log command lists the run's CSV.
+                string[] nodes = null;
+                using (new SavedScannerList())
+                using (var main = new Form_Main())
+                using (var ui = new UiDriver().On<Form_TaskLogsViewer>(f =>
+                {
+                    nodes = AllNodes(UiDriver.Field<TreeView>(f, "treeView_LogFiles").Nodes).Select(n => n.Tag as string ?? "").ToArray();
+                    f.Close();
+                }))
+                {
+                    main.Show();
+                    UiDriver.Click(main, "toolStripButton_TaskLogs");
+                    Assert.True(ui.Done);
+                }
+                Assert.Contains(nodes, tag => tag.EndsWith(Path.GetFileName(log)));
+            }
+            Directory.Delete(scheduler, true);
+        }
+    }
+}
