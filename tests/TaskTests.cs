@@ -36,16 +36,32 @@ namespace DRScannerAdministrationTool.Tests
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes)));
         }
 
+        /// <summary>Debian's aiosmtpd on 127.0.0.1:8025; what it prints of the mails it receives goes into received.</summary>
+        private static Process StartMailServer(System.Text.StringBuilder received)
+        {
+            var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:8025") { UseShellExecute = false, RedirectStandardOutput = true });
+            server.OutputDataReceived += (s, e) => { lock (received) received.AppendLine(e.Data); };
+            server.BeginOutputReadLine();
+            System.Threading.Thread.Sleep(1500);
+            return server;
+        }
+
+        private static void WaitFor(System.Text.StringBuilder received, string text)
+        {
+            var waited = Stopwatch.StartNew();
+            while (!received.ToString().Contains(text) && waited.Elapsed < TimeSpan.FromSeconds(10))
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+
         [Fact]
         public void SmtpTestMailReachesTheMailServer()
         {
             var received = new System.Text.StringBuilder();
-            var server = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m aiosmtpd -n -l 127.0.0.1:8025") { UseShellExecute = false, RedirectStandardOutput = true });
-            server.OutputDataReceived += (s, e) => { lock (received) received.AppendLine(e.Data); };
-            server.BeginOutputReadLine();
+            var server = StartMailServer(received);
             try
             {
-                System.Threading.Thread.Sleep(1500);
                 using (var form = new Form_TaskSMTPSetting())
                 using (var ui = new UiDriver().Answer(DialogResult.OK))
                 {
@@ -59,11 +75,7 @@ namespace DRScannerAdministrationTool.Tests
                     Assert.True(ui.Done);
                     Assert.Contains(Properties.Resources.MSG_Send_Success, ui.MessageTexts.Single());
                 }
-                var waited = Stopwatch.StartNew();
-                while (!received.ToString().Contains(Properties.Resources.SMTP_send_test_Title) && waited.Elapsed < TimeSpan.FromSeconds(10))
-                {
-                    System.Threading.Thread.Sleep(100);
-                }
+                WaitFor(received, Properties.Resources.SMTP_send_test_Title);
                 Assert.Contains("operator@example.org", received.ToString());
                 Assert.Contains(Properties.Resources.SMTP_send_test_Title, received.ToString());
             }
@@ -89,6 +101,8 @@ namespace DRScannerAdministrationTool.Tests
                     .On<Form_RegistTask>(f =>
                     {
                         UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
+                        UiDriver.Field<CheckBox>(f, "checkBox_Notify").Checked = true;
+                        f.SMTPNotificationInfo = new SMTP.COTSMTPAccountInfo { SMPThost = "127.0.0.1", SMTPPort = 8025, SSLConnectionType = 3, SMTPAccount = "admin@example.org", SMTPTo = "operator@example.org" };
                         UiDriver.Click(f, "button_OK");
                     })
                     // Under Mono the OK button's DialogResult starts the close, and its confirmation,
@@ -106,7 +120,19 @@ namespace DRScannerAdministrationTool.Tests
                 JObject stored = JObject.Parse(File.ReadAllText(Path.Combine(TaskFolder, taskFile)));
                 Assert.Equal("pw", COTCrypt.DecryptString((string)stored["scanner_info"][0]["password"], Form_RegistTask.PasswordAesKey));
 
-                Assert.Equal(0, RunProgram(taskFile));
+                var received = new System.Text.StringBuilder();
+                var mailServer = StartMailServer(received);
+                try
+                {
+                    Assert.Equal(0, RunProgram(taskFile));
+                    WaitFor(received, "operator@example.org");
+                    Assert.Contains("operator@example.org", received.ToString());
+                    Assert.Contains(taskName, received.ToString());
+                }
+                finally
+                {
+                    mailServer.Kill();
+                }
                 Assert.Single(Directory.GetFiles(output, "DATA_*.json"));
                 string log = Directory.GetFiles(TaskLogFolder, "*.csv").OrderBy(File.GetLastWriteTime).Last();
                 Assert.Contains(taskName, File.ReadAllText(log));
