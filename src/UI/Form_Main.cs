@@ -325,9 +325,8 @@ namespace DRScannerAdministrationTool.UI
         /// </summary>
         private void ToolStripButton_Add_Click(object sender, EventArgs e)
         {
-            try
+            RunCommand(() =>
             {
-                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
                 using (Form_AddScanner form = new Form_AddScanner())
                 {
                     if (form.ShowDialog(this) == DialogResult.OK)
@@ -335,12 +334,7 @@ namespace DRScannerAdministrationTool.UI
                         AddScanners(new List<ScannerInfo> { form._ScannerInfo });
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                Program.WriteLogException(ex);
-                MessageBox.Show(ex.Message);
-            }
+            });
         }
 
         /// <summary>
@@ -348,9 +342,8 @@ namespace DRScannerAdministrationTool.UI
         /// </summary>
         private void ToolStripButton_AddCSV_Click(object sender, EventArgs e)
         {
-            try
+            RunCommand(() =>
             {
-                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
                 using (Form_AddScannerCSV form = new Form_AddScannerCSV())
                 {
                     if (form.ShowDialog(this) == DialogResult.OK)
@@ -358,12 +351,7 @@ namespace DRScannerAdministrationTool.UI
                         AddScanners(form.ScannerInfoList);
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                Program.WriteLogException(ex);
-                MessageBox.Show(ex.Message);
-            }
+            });
         }
 
         /// <summary>
@@ -371,9 +359,8 @@ namespace DRScannerAdministrationTool.UI
         /// </summary>
         private void ToolStripButton_AddMDNS_Click(object sender, EventArgs e)
         {
-            try
+            RunCommand(() =>
             {
-                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
                 using (Form_AddScannerMDNS form = new Form_AddScannerMDNS())
                 {
                     if (form.ShowDialog(this) == DialogResult.OK)
@@ -381,12 +368,7 @@ namespace DRScannerAdministrationTool.UI
                         AddScanners(form.ScannerInfoList);
                     }
                 }
-            }
-            catch (Exception ex)
-            {
-                Program.WriteLogException(ex);
-                MessageBox.Show(ex.Message);
-            }
+            });
         }
 
         /// <summary>
@@ -394,13 +376,11 @@ namespace DRScannerAdministrationTool.UI
         /// </summary>
         private void ToolStripButton_ConnectSetting_Click(object sender, EventArgs e)
         {
-            try
+            RunCommand(() =>
             {
-                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
-                List<ScannerInfo> selected = SelectedScanners;
-                if (selected.Count == 0)
+                List<ScannerInfo> selected = SelectedScannersOrWarn();
+                if (selected == null)
                 {
-                    MessageBox.Show(Resources.Please_select_a_scanner);
                     return;
                 }
 
@@ -418,12 +398,7 @@ namespace DRScannerAdministrationTool.UI
                     }
                 }
                 ShowScannerList();
-            }
-            catch (Exception ex)
-            {
-                Program.WriteLogException(ex);
-                MessageBox.Show(ex.Message);
-            }
+            });
         }
 
         /// <summary>
@@ -431,22 +406,15 @@ namespace DRScannerAdministrationTool.UI
         /// </summary>
         private void ToolStripButton_Refresh_Click(object sender, EventArgs e)
         {
-            try
+            RunCommand(() =>
             {
-                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
-                List<ScannerInfo> selected = SelectedScanners;
-                if (selected.Count == 0)
+                List<ScannerInfo> selected = SelectedScannersOrWarn();
+                if (selected == null)
                 {
-                    MessageBox.Show(Resources.Please_select_a_scanner);
                     return;
                 }
                 RefreshScanners(selected);
-            }
-            catch (Exception ex)
-            {
-                Program.WriteLogException(ex);
-                MessageBox.Show(ex.Message);
-            }
+            });
         }
 
         /// <summary>
@@ -454,25 +422,18 @@ namespace DRScannerAdministrationTool.UI
         /// </summary>
         private void ToolStripButton_Detail_Click(object sender, EventArgs e)
         {
-            try
+            RunCommand(() =>
             {
-                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
-                List<ScannerInfo> selected = SelectedScanners;
-                if (selected.Count == 0)
+                List<ScannerInfo> selected = SelectedScannersOrWarn();
+                if (selected == null)
                 {
-                    MessageBox.Show(Resources.Please_select_a_scanner);
                     return;
                 }
                 using (Form_DetailInfo form = new Form_DetailInfo(selected))
                 {
                     form.ShowDialog(this);
                 }
-            }
-            catch (Exception ex)
-            {
-                Program.WriteLogException(ex);
-                MessageBox.Show(ex.Message);
-            }
+            });
         }
 
         #region エクスポート・インポート
@@ -687,13 +648,11 @@ namespace DRScannerAdministrationTool.UI
         /// </summary>
         private void ToolStripButton_Delete_Click(object sender, EventArgs e)
         {
-            try
+            RunCommand(() =>
             {
-                Program.WriteLogOperation(System.Reflection.MethodBase.GetCurrentMethod().Name);
-                List<ScannerInfo> selected = SelectedScanners;
-                if (selected.Count == 0)
+                List<ScannerInfo> selected = SelectedScannersOrWarn();
+                if (selected == null)
                 {
-                    MessageBox.Show(Resources.Please_select_a_scanner);
                     return;
                 }
                 if (MessageBox.Show(Resources.MSG_Scanner_remove, Resources.confirmation, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) != DialogResult.Yes)
@@ -708,12 +667,7 @@ namespace DRScannerAdministrationTool.UI
                 }
                 SaveScannerList();
                 ShowScannerList();
-            }
-            catch (Exception ex)
-            {
-                Program.WriteLogException(ex);
-                MessageBox.Show(ex.Message);
-            }
+            });
         }
 
         #endregion
