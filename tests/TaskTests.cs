@@ -115,6 +115,28 @@ namespace DRScannerAdministrationTool.Tests
                     Assert.True(ui.Done);
                 }
 
+                // A second task of the same name is refused. Under Mono the OK and Cancel buttons'
+                // DialogResult asks to confirm the close before their click handlers run: "No" keeps
+                // the dialog open for OK, "Yes" lets Cancel close it.
+                using (var form = new Form_Confirmation(scanners, param))
+                using (var ui = new UiDriver()
+                    .On<Form_RegistTask>(f =>
+                    {
+                        UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
+                        UiDriver.Click(f, "button_OK");
+                        UiDriver.Click(f, "button_Cancel");
+                    })
+                    .Answer(DialogResult.No)
+                    .Answer(DialogResult.OK)
+                    .Answer(DialogResult.Yes)
+                    .Answer(DialogResult.Yes))
+                {
+                    form.Show();
+                    UiDriver.Click(form, "button_Register");
+                    Assert.Contains(ui.MessageTexts, text => text.Contains(Properties.Resources.MSG_same_taskname));
+                }
+                Assert.Single(new TaskScheduler.TaskScheduler().GetFolder("DR-Scanner Admin").GetTasks(0).Cast<TaskScheduler.RegisteredTask>(), t => t.Name == taskName);
+
                 var task = new TaskScheduler.TaskScheduler().GetFolder("DR-Scanner Admin").GetTasks(0).Cast<TaskScheduler.RegisteredTask>().Single(t => t.Name == taskName);
                 string taskFile = task.Definition.Actions.Exec.Single().Arguments;
                 JObject stored = JObject.Parse(File.ReadAllText(Path.Combine(TaskFolder, taskFile)));
@@ -140,6 +162,9 @@ namespace DRScannerAdministrationTool.Tests
 
                 Assert.Equal(0, RunProgram(taskFile));
                 Assert.Single(Directory.GetFiles(output, "DATA_*.json"));
+                stored = JObject.Parse(File.ReadAllText(Path.Combine(TaskFolder, taskFile)));
+                Assert.Equal(2L, (long)stored["times_runs"]);
+                Assert.Equal(1L, (long)stored["scanner_info"][0]["run_times"]);
 
                 // The main window's task-log command lists the run's CSV.
                 string[] nodes = null;
