@@ -92,6 +92,8 @@ namespace DRScannerAdministrationTool.Tests
             string output = Path.GetDirectoryName(Dir.CreateTempFileName(".json"));
             Environment.SetEnvironmentVariable("TASKSCHEDULER_STUB_DIR", scheduler);
             string taskName = "nightly " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            // Registering with notification saves the SMTP settings machine-wide.
+            using (new SavedScannerList(Path.Combine(Dir.SaveDataFileDir, "TaskNotificationInfo.json")))
             using (new StandIn("--lan 18095 --password pw --serial TASK01"))
             {
                 var scanners = new List<ScannerInfo> { LanScannerTests.LanScanner(18095, "pw") };
@@ -183,6 +185,11 @@ namespace DRScannerAdministrationTool.Tests
                 Assert.Contains(nodes, tag => tag.EndsWith(Path.GetFileName(log)));
             }
             Directory.Delete(scheduler, true);
+            Directory.Delete(output, true);
+            foreach (string file in Directory.GetFiles(TaskFolder, "*.json").Concat(Directory.GetFiles(TaskLogFolder, "*.csv")).Where(f => File.ReadAllText(f).Contains(taskName)))
+            {
+                File.Delete(file);
+            }
         }
     }
 }

@@ -145,23 +145,35 @@ namespace DRScannerAdministrationTool.Tests
     }
 
     /// <summary>
-    /// Keeps the machine's registered-scanner file aside while a test runs, and puts it back after.
+    /// Keeps a machine-wide file of the program (by default the registered-scanner file) aside
+    /// while a test runs, and puts it back after; the data folders of the scanners the test
+    /// registered go too.
     /// </summary>
     public sealed class SavedScannerList : IDisposable
     {
+        private readonly string path;
         private readonly string backup = Path.GetTempFileName();
-        private readonly bool existed = File.Exists(Form_Main.ScannerListFilePath);
+        private readonly bool existed;
 
-        public SavedScannerList()
+        public SavedScannerList(string path = null)
         {
-            if (existed) File.Copy(Form_Main.ScannerListFilePath, backup, true);
-            File.Delete(Form_Main.ScannerListFilePath);
+            this.path = path ?? Form_Main.ScannerListFilePath;
+            existed = File.Exists(this.path);
+            if (existed) File.Copy(this.path, backup, true);
+            File.Delete(this.path);
         }
 
         public void Dispose()
         {
-            if (existed) File.Copy(backup, Form_Main.ScannerListFilePath, true);
-            else File.Delete(Form_Main.ScannerListFilePath);
+            if (path == Form_Main.ScannerListFilePath && File.Exists(path))
+            {
+                foreach (var scanner in Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(path)))
+                {
+                    Scanner.ScannerSettingsCtrl.RemoveScanSettingDir((string)scanner["ID"]);
+                }
+            }
+            if (existed) File.Copy(backup, path, true);
+            else File.Delete(path);
             File.Delete(backup);
         }
     }
