@@ -44,6 +44,23 @@ namespace DRScannerAdministrationTool.Tests
             }
         }
 
+        /// <summary>The rows the main window's detail command shows for the selected scanners.</summary>
+        internal static string[][] DetailRows(Form_Main main)
+        {
+            string[][] shown = null;
+            using (var ui = new UiDriver().On<Form_DetailInfo>(f =>
+            {
+                shown = UiDriver.Field<ListView>(f, "listView_ScannerInfo").Items.Cast<ListViewItem>()
+                    .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
+                f.Close();
+            }))
+            {
+                UiDriver.Click(main, "toolStripButton_Detail");
+                Assert.True(ui.Done);
+            }
+            return shown;
+        }
+
         [Fact]
         public void DetailWindowListsTheHardwareRowsOfARefreshedLanScanner()
         {
@@ -51,19 +68,9 @@ namespace DRScannerAdministrationTool.Tests
             using (new StandIn("--lan 18082 --password pw --serial SN0042"))
             using (var main = LanScannerTests.Registered(LanScannerTests.LanScanner(18082, "pw")))
             {
-                string[][] shown = null;
                 UiDriver.Select(main, row => true);
                 UiDriver.Click(main, "toolStripButton_Refresh");
-                using (var ui = new UiDriver().On<Form_DetailInfo>(f =>
-                {
-                    shown = UiDriver.Field<ListView>(f, "listView_ScannerInfo").Items.Cast<ListViewItem>()
-                        .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
-                    f.Close();
-                }))
-                {
-                    UiDriver.Click(main, "toolStripButton_Detail");
-                    Assert.True(ui.Done);
-                }
+                string[][] shown = DetailRows(main);
                 Assert.Contains(new[] { Properties.Resources.Serial_number, "SN0042" }, shown.Select(r => r.Take(2).ToArray()));
                 Assert.Contains(new[] { Properties.Resources.MAIN_version, "1.2.3" }, shown.Select(r => r.Take(2).ToArray()));
                 ScannerSettingsCtrl.RemoveScanSettingDir(main.ScannerInfoList[0].ID);

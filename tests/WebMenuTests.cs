@@ -65,21 +65,11 @@ namespace DRScannerAdministrationTool.Tests
             using (new SavedScannerList())
             using (var main = LanScannerTests.Registered(Scanner("jobpw")))
             {
-                string[][] shown = null;
                 UiDriver.Select(main, row => true);
                 UiDriver.Click(main, "toolStripButton_Refresh");
                 string id = main.ScannerInfoList[0].ID;
                 Assert.Equal("WM0007", (string)ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_D06_HARDWARE, id)["serial_number"]);
-                using (var ui = new UiDriver().On<Form_DetailInfo>(f =>
-                {
-                    shown = UiDriver.Field<ListView>(f, "listView_ScannerInfo").Items.Cast<ListViewItem>()
-                        .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
-                    f.Close();
-                }))
-                {
-                    UiDriver.Click(main, "toolStripButton_Detail");
-                    Assert.True(ui.Done);
-                }
+                string[][] shown = UsbScannerTests.DetailRows(main);
                 Assert.Contains(new[] { Properties.Resources.Serial_number, "WM0007" }, shown.Select(r => r.Take(2).ToArray()));
                 Assert.Contains(new[] { Properties.Resources.SNMP_location, "stand-in rack" }, shown.Select(r => r.Take(2).ToArray()));
                 ScannerSettingsCtrl.RemoveScanSettingDir(id);
