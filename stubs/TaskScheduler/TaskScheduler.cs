@@ -15,7 +15,7 @@ namespace TaskScheduler
     public enum _TASK_ACTION_TYPE { TASK_ACTION_EXEC = 0 }
     public enum _TASK_TRIGGER_TYPE2 { TASK_TRIGGER_TIME = 1 }
     public enum _TASK_LOGON_TYPE { TASK_LOGON_NONE = 0, TASK_LOGON_S4U = 2 }
-    public enum _TASK_RUNLEVEL { TASK_RUNLEVEL_LUA = 0, TASK_RUNLEVEL_HIGHEST = 1 }
+    public enum _TASK_RUNLEVEL { TASK_RUNLEVEL_HIGHEST = 1 }
     public enum _TASK_CREATION { TASK_CREATE = 2 }
 
     public interface ITaskService
@@ -27,7 +27,6 @@ namespace TaskScheduler
 
     public interface ITaskFolder
     {
-        string Path { get; }
         IRegisteredTask RegisterTaskDefinition(string path, ITaskDefinition definition, int flags, object userId, object password, _TASK_LOGON_TYPE logonType, object sddl);
         IRegisteredTaskCollection GetTasks(int flags);
     }
@@ -35,13 +34,10 @@ namespace TaskScheduler
     public interface IRegisteredTask
     {
         string Name { get; }
-        string Path { get; }
-        ITaskDefinition Definition { get; }
     }
 
     public interface IRegisteredTaskCollection : IEnumerable
     {
-        int Count { get; }
     }
 
     public interface ITaskDefinition
@@ -69,7 +65,6 @@ namespace TaskScheduler
 
     public interface ITaskSettings
     {
-        bool Enabled { get; set; }
     }
 
     public interface IAction { }
@@ -179,10 +174,7 @@ namespace TaskScheduler
     {
         public string Folder { get; set; }
         public string Name { get; set; }
-        [JsonIgnore]
-        public string Path { get { return Folder + "\\" + Name; } }
         public TaskDefinition Definition { get; set; }
-        ITaskDefinition IRegisteredTask.Definition { get { return Definition; } }
     }
 
     public class RegisteredTaskCollection : IRegisteredTaskCollection
@@ -193,8 +185,6 @@ namespace TaskScheduler
         {
             this.tasks = tasks;
         }
-
-        public int Count { get { return tasks.Count; } }
 
         public IEnumerator GetEnumerator()
         {
@@ -232,7 +222,6 @@ namespace TaskScheduler
 
     public class TaskSettings : ITaskSettings
     {
-        public bool Enabled { get; set; } = true;
     }
 
     public class ExecAction : IExecAction
