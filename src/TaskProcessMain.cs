@@ -831,7 +831,7 @@ namespace DRScannerAdministrationTool
                 }
 
                 // 2. Make a FilePath (LogPath + LogName)
-                string LogFileName = string.Format("{0}_{1}_{2}.csv", DateTime.Now.ToString("yyyyMMddhhmm"), StrTaskName, CntStr);
+                string LogFileName = string.Format("{0}_{1}_{2}.csv", DateTime.Now.ToString("yyyyMMddHHmm"), StrTaskName, CntStr);
                 string LogFullPath = Path.Combine(SettingFolderTaskLogs, LogFileName);
 
                 // 3. CSV setting

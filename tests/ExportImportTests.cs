@@ -64,7 +64,10 @@ namespace DRScannerAdministrationTool.Tests
         private string[] Import(UpdateSettingParam param, params ScannerInfo[] scanners)
         {
             var list = scanners.ToList();
-            return Run(new Form_Confirmation(list, param), list);
+            var form = new Form_Confirmation(list, param);
+            // The import dialog speaks the program's language, as the export one does.
+            Assert.Equal(Properties.Resources.confirmation, form.Text);
+            return Run(form, list);
         }
 
         private static void AssertCompleted(string[] results)

@@ -92,6 +92,22 @@ namespace DRScannerAdministrationTool.Tests
             string output = Path.GetDirectoryName(Dir.CreateTempFileName(".json"));
             Environment.SetEnvironmentVariable("TASKSCHEDULER_STUB_DIR", scheduler);
             string taskName = "nightly " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            // Before any run has made the log folder, the task-log window opens with an empty tree.
+            string aside = TaskLogFolder + ".aside";
+            if (Directory.Exists(TaskLogFolder)) Directory.Move(TaskLogFolder, aside);
+            try
+            {
+                using (var ui = new UiDriver().Answer(DialogResult.OK))
+                using (var viewer = new Form_TaskLogsViewer())
+                {
+                    Assert.Empty(ui.MessageTexts);
+                    Assert.Empty(UiDriver.Field<TreeView>(viewer, "treeView_LogFiles").Nodes[0].Nodes);
+                }
+            }
+            finally
+            {
+                if (Directory.Exists(aside)) Directory.Move(aside, TaskLogFolder);
+            }
             // Registering with notification saves the SMTP settings machine-wide.
             using (new SavedScannerList(Path.Combine(Dir.SaveDataFileDir, "TaskNotificationInfo.json")))
             using (new StandIn("--lan 18095 --password pw --serial TASK01"))
@@ -160,6 +176,8 @@ namespace DRScannerAdministrationTool.Tests
                 Assert.Single(Directory.GetFiles(output, "DATA_*.json"));
                 string log = Directory.GetFiles(TaskLogFolder, "*.csv").OrderBy(File.GetLastWriteTime).Last();
                 Assert.Contains(taskName, File.ReadAllText(log));
+                // The log's name carries the run's time with the 24-hour hour the viewer reads.
+                Assert.InRange(File.GetLastWriteTime(log) - DateTime.ParseExact(Path.GetFileName(log).Substring(0, 12), "yyyyMMddHHmm", null), TimeSpan.Zero, TimeSpan.FromMinutes(2));
                 Assert.Contains(Properties.Resources.MSG_task_completed + " :", File.ReadAllText(log));
 
                 Assert.Equal(0, RunProgram(taskFile));

@@ -146,6 +146,8 @@ namespace DRScannerAdministrationTool.UI
 
                 //グリッドビュー初期化
                 InitializeGridView();
+                //表示初期化
+                InitializeLocalize();
             }
             catch (Exception ee)
             {

@@ -76,7 +76,9 @@ namespace DRScannerAdministrationTool.UI
                 };
                 this.treeView_LogFiles.Nodes.Add(node);
 
-                foreach (string path in Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Selnevel Electronics\DRAdminTool\TaskLogs"), "*.csv", SearchOption.TopDirectoryOnly))
+                // Only a task run creates the log folder, so before the first run the tree stays empty.
+                string logFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), @"Selnevel Electronics\DRAdminTool\TaskLogs");
+                foreach (string path in Directory.Exists(logFolder) ? Directory.GetFiles(logFolder, "*.csv", SearchOption.TopDirectoryOnly) : new string[0])
                 {
                     string fileName = Path.GetFileNameWithoutExtension(path);
                     // The first ten characters of each log file name must be an hour stamp in
