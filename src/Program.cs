@@ -126,7 +126,7 @@ namespace DRScannerAdministrationTool
         [STAThread]
         static void Main()
         {
-            // Any exception, including one from Form_Main, is swallowed without logging; the
+            // Any exception, including one from Form_Main, is logged and ends the program; the
             // finally block still releases the log handle.
             try
             {
@@ -220,8 +220,9 @@ namespace DRScannerAdministrationTool
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                WriteLogException(ex);
             }
             finally
             {

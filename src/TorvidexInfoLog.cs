@@ -88,6 +88,9 @@ namespace DRScannerAdministrationTool.Utility
 
         public IntPtr InfoHandle { get; set; }
 
+        // Held here so that the callback handed to the native library is not collected.
+        private static CallBack reportCallBack;
+
         public TorvidexInfoLog()
         {
         }
@@ -127,7 +130,7 @@ namespace DRScannerAdministrationTool.Utility
         public int TorvidexInfoRegisterModule(IntPtr hModule)
         {
             CEIINFOREGISTERMODULEINFO info = new CEIINFOREGISTERMODULEINFO();
-            CallBack cb = new CallBack(Report);
+            CallBack cb = reportCallBack = new CallBack(Report);
 
             info.hModule = hModule;
             info.lpfn = cb;

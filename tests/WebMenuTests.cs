@@ -47,7 +47,7 @@ namespace DRScannerAdministrationTool.Tests
         }
 
         [Fact]
-        public void SetScannerJobsWithAWrongJobPasswordIsReported()
+        public void SetScannerJobsWithAWrongJobPasswordOrTheScannersInternalCodeIsReported()
         {
             string jobs = Utility.Dir.CreateTempFileName(".json");
             File.WriteAllText(jobs, "[{\"job_id\":2,\"name\":\"New Job\"}]");
@@ -55,6 +55,9 @@ namespace DRScannerAdministrationTool.Tests
             string result = new WebMenuClient().SetScannerJobs(Scanner("guess"), jobs);
             Assert.Equal(Properties.Resources.Failure + " : " + Properties.Resources.password, result);
             Assert.Equal(before, File.ReadAllText(Path.Combine(data, "webmenu", "jobs.json")));
+            string notAList = Utility.Dir.CreateTempFileName(".json");
+            File.WriteAllText(notAList, "{\"job_id\":2}");
+            Assert.Equal(Properties.Resources.Failure + " : " + Properties.Resources.MSG_error + " (4)", new WebMenuClient().SetScannerJobs(Scanner("jobpw"), notAList));
             Assert.StartsWith(Properties.Resources.MSG_task_completed + " :", new WebMenuClient().SetScannerJobs(Scanner("jobpw"), jobs));
             Assert.Contains("New Job", File.ReadAllText(Path.Combine(data, "webmenu", "jobs.json")));
         }

@@ -50,7 +50,7 @@ namespace DRScannerAdministrationTool.ResAgentClient
                 {
                     serial = "_" + scannerInfo.DeviceName;
                 }
-                settingParam.OutputFileName = Dir.TranslateToSafeFileName(string.Format("LOG_{0}{1}_{2}.zip", ip, serial, DateTime.Now.ToString("yyyyMMddhhmmss")));
+                settingParam.OutputFileName = Dir.TranslateToSafeFileName(string.Format("LOG_{0}{1}_{2}.zip", ip, serial, DateTime.Now.ToString("yyyyMMddHHmmss")));
                 string path = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
                 GETRequestForZip(CreateRequestURL(scannerInfo, SCANNERSERVICE_INFO_SCANNER_FILE), scannerInfo, path);
 

@@ -183,6 +183,7 @@ namespace DRScannerAdministrationTool.ResAgentClient
 						{
 							throw new System.Exception(Resources.MSG_ERROR_EXPORT_CREATE_FILE);
 						}
+						OutPutFilePath = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
 
 						CreateFileBodyForZip(scannerInfo, OutPutFilePath);
 					}
@@ -235,15 +236,15 @@ namespace DRScannerAdministrationTool.ResAgentClient
 
 				if (processType == PROCESS_TYPE.EXPORT_SCANNER_SETTING)
 				{
-					// The "hh" format is the 12-hour clock with no AM/PM marker, so 01:05:09 and
-					// 13:05:09 on the same day both give "...010509".
-					return Dir.TranslateToSafeFileName(string.Format("DATA_{0}{1}_{2}.json", tmpIP, tmpfileName, DateTime.Now.ToString("yyyyMMddhhmmss")));
+					// The "HH" format is the 24-hour clock, so 01:05:09 gives "...010509" and
+					// 13:05:09 gives "...130509".
+					return Dir.TranslateToSafeFileName(string.Format("DATA_{0}{1}_{2}.json", tmpIP, tmpfileName, DateTime.Now.ToString("yyyyMMddHHmmss")));
 				}
 				else
 				{
 					// Every process type other than a setting export, including language files, is
 					// named as a JOB_ .zip file.
-					return Dir.TranslateToSafeFileName(string.Format("JOB_{0}{1}_{2}.zip", tmpIP, tmpfileName, DateTime.Now.ToString("yyyyMMddhhmmss")));
+					return Dir.TranslateToSafeFileName(string.Format("JOB_{0}{1}_{2}.zip", tmpIP, tmpfileName, DateTime.Now.ToString("yyyyMMddHHmmss")));
 				}
 			}
 			catch (System.Exception ex)

@@ -150,16 +150,17 @@ namespace DRScannerAdministrationTool.ResAgentClient
             }
             finally
             {
-                // This cleanup runs again after a failure; both checks are guarded by File.Exists,
-                // so files already deleted cause no error.
+                // This cleanup runs again after a failure; both checks are guarded by File.Exists
+                // or Directory.Exists, so files already deleted cause no error. The temporary copy
+                // of the source folder, which holds UploadCryptoTempFile, is removed whole.
                 if (File.Exists(UploadFilePath))
                 {
                     File.Delete(UploadFilePath);
                 }
 
-                if (File.Exists(UploadCryptoTempFile))
+                if (UploadCryptoTempFile.Length > 0 && Directory.Exists(Path.GetDirectoryName(UploadCryptoTempFile)))
                 {
-                    File.Delete(UploadCryptoTempFile);
+                    Directory.Delete(Path.GetDirectoryName(UploadCryptoTempFile), true);
                 }
             }
         }
@@ -270,17 +271,17 @@ namespace DRScannerAdministrationTool.ResAgentClient
                 // A timeout of -1 waits without limit for the scanner to answer.
                 req.Timeout = -1;
 
-                Stream reqStream = req.GetRequestStream();
-                reqStream.Write(data, 0, data.Length);
-                reqStream.Close();
+                using (Stream reqStream = req.GetRequestStream())
+                {
+                    reqStream.Write(data, 0, data.Length);
+                }
 
-                WebResponse checkClient = req.GetResponse();
-                Encoding enc = Encoding.UTF8;
-                Stream resStream = checkClient.GetResponseStream();
-                StreamReader sr = new StreamReader(resStream, enc);
-                String recievedData = sr.ReadToEnd();
-                sr.Close();
-                resStream.Close();
+                String recievedData;
+                using (WebResponse checkClient = req.GetResponse())
+                using (StreamReader sr = new StreamReader(checkClient.GetResponseStream(), Encoding.UTF8))
+                {
+                    recievedData = sr.ReadToEnd();
+                }
 
                 JObject j = JObject.Parse(recievedData);
 

@@ -144,10 +144,9 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                     serail = "_" + scannerInfo.DeviceName;
                 }
 
-                // "hh" is the 12-hour clock with no AM/PM marker, so exports taken twelve hours
-                // apart can get the same name; for example, 09:05:00 and 21:05:00 both give
-                // ...090500.zip. An existing file with that name is overwritten by WriteAllBytes.
-                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("JOB_{0}{1}_{2}.zip", ip, serail, DateTime.Now.ToString("yyyyMMddhhmmss")));
+                // "HH" is the 24-hour clock, so 09:05:00 gives ...090500.zip and 21:05:00 gives
+                // ...210500.zip. An existing file with that name is overwritten by WriteAllBytes.
+                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("JOB_{0}{1}_{2}.zip", ip, serail, DateTime.Now.ToString("yyyyMMddHHmmss")));
                 string path = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
 
                 File.WriteAllBytes(path, writeBytes);

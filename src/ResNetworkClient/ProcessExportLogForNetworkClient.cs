@@ -195,9 +195,9 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                     serail = "_" + scannerInfo.DeviceName;
                 }
 
-                // The name uses the same IP/serial pattern as the job export, with a 12-hour "hh"
+                // The name uses the same IP/serial pattern as the job export, with a 24-hour "HH"
                 // timestamp; on a name clash, the existing file is overwritten.
-                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("LOG_{0}{1}_{2}.zip", ip, serail, DateTime.Now.ToString("yyyyMMddhhmmss")));
+                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("LOG_{0}{1}_{2}.zip", ip, serail, DateTime.Now.ToString("yyyyMMddHHmmss")));
                 string path = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
 
                 File.WriteAllBytes(path, writeBytes);

@@ -34,11 +34,17 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 var sid = CreateSessionID(scannerInfo, token);
                 // スキャナーの情報を要求
                 var reqUrl = CreateRequestURL(scannerInfo, SETTING, sid);
-                var resInfo = GETRequest(reqUrl, "");
-
-                // The session is deleted before the result is checked, so it is released even when
-                // the device reports an error. It is not released if GETRequest throws.
-                DeleteSessionID(scannerInfo, sid);
+                string resInfo;
+                try
+                {
+                    resInfo = GETRequest(reqUrl, "");
+                }
+                finally
+                {
+                    // The session is deleted before the result is checked, so it is released even
+                    // when the device reports an error or GETRequest throws.
+                    DeleteSessionID(scannerInfo, sid);
+                }
 
                 var jRes = JObject.Parse(resInfo);
 
@@ -69,8 +75,8 @@ namespace DRScannerAdministrationTool.ResNetworkClient
         /// <exception cref="Exception"></exception>
         public string GetSettingFile(ScannerInfo scannerInfo, ExportScannerSettingParam settingParam)
         {
-            // Writes the "info" JSON from GetSetting to a DATA_*.json file. The name has a 12-hour
-            // timestamp, so an existing file with the same name is overwritten.
+            // Writes the "info" JSON from GetSetting to a DATA_*.json file. The name has a 24-hour
+            // timestamp; an existing file with the same name is overwritten.
             try
             {
                 Program.WriteLogDebug(MethodBase.GetCurrentMethod().Name);
@@ -88,7 +94,7 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                     serail = "_" + scannerInfo.DeviceName;
                 }
 
-                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("DATA_{0}{1}_{2}.json", ip, serail, DateTime.Now.ToString("yyyyMMddhhmmss")));
+                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("DATA_{0}{1}_{2}.json", ip, serail, DateTime.Now.ToString("yyyyMMddHHmmss")));
                 string path = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
 
                 File.WriteAllText(path, jInfo.ToString());
@@ -120,29 +126,38 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 // セッション要求
                 var sid = CreateSessionID(scannerInfo, token);
 
-                // 送信データ作成
-                string url = CreateRequestURL(scannerInfo, SETTING, null);
-
-                JObject j = null;
-                // If the file does not exist, j stays null and the Add below throws
-                // NullReferenceException.
-                if (File.Exists(settingParam.FileName))
+                string resInfo;
+                try
                 {
-                    j = JObject.Parse(File.ReadAllText(settingParam.FileName));
+                    // 送信データ作成
+                    string url = CreateRequestURL(scannerInfo, SETTING, null);
+
+                    JObject j = null;
+                    if (File.Exists(settingParam.FileName))
+                    {
+                        j = JObject.Parse(File.ReadAllText(settingParam.FileName));
+                    }
+                    else
+                    {
+                        throw new FileNotFoundException();
+                    }
+                    // Add throws if the file's JSON already has a "sid" property.
+                    j.Add("sid", sid);
+                    var body = j.ToString();
+
+                    byte[] b = Encoding.UTF8.GetBytes(body);
+                    // The sid is masked in the log; with an empty sid, the body is logged as is.
+                    Program.WriteLogDebug("Body : " + (string.IsNullOrEmpty(sid) ? body : body.Replace(sid, "********")));
+
+                    // スキャナーの情報を送信
+                    resInfo = PUTRequest(url, b, scannerInfo);
                 }
-                // Add throws if the file's JSON already has a "sid" property.
-                j.Add("sid", sid);
-                var body = j.ToString();
-
-                byte[] b = Encoding.UTF8.GetBytes(body);
-                // The sid is masked in the log; with an empty sid, the body is logged as is.
-                Program.WriteLogDebug("Body : " + (string.IsNullOrEmpty(sid) ? body : body.Replace(sid, "********")));
-
-                // スキャナーの情報を送信
-                var resInfo = PUTRequest(url, b, scannerInfo);
-
-                // The session is released before the result check, but not if PUTRequest throws.
-                DeleteSessionID(scannerInfo, sid);
+                finally
+                {
+                    // The session is released before the result check, also when the file is
+                    // missing or PUTRequest throws.
+                    DeleteSessionID(scannerInfo, sid);
+                }
 
                 var jRes = JObject.Parse(resInfo);
 
@@ -180,9 +195,15 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 var sid = CreateSessionID(scannerInfo, token);
                 // スキャナーの情報を要求
                 var reqUrl = CreateRequestURL(scannerInfo, resource, sid);
-                var resInfo = GETRequest(reqUrl, "");
-
-                DeleteSessionID(scannerInfo, sid);
+                string resInfo;
+                try
+                {
+                    resInfo = GETRequest(reqUrl, "");
+                }
+                finally
+                {
+                    DeleteSessionID(scannerInfo, sid);
+                }
 
                 var jRes = JObject.Parse(resInfo);
 

@@ -46,7 +46,7 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
 
         private bool OnRemoteCertificateValidationCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
-            return true;
+            return sslPolicyErrors == SslPolicyErrors.None;
         }
 
         private System.Net.IPAddress GetIpAddress(string hostname)
@@ -201,9 +201,8 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
 
                 while (true)
                 {
-                    fmDns.ReceiveFrom(dat, dat.Length, SocketFlags.None, ref remote);
+                    int dataSize = fmDns.ReceiveFrom(dat, dat.Length, SocketFlags.None, ref remote);
 
-                    int dataSize = dat.Length;
                     string ret = Encoding.UTF8.GetString(dat, 0, dataSize);
 
                     int scannerNameNumIndex = ret.IndexOf(scannerNameNum);
@@ -264,16 +263,21 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
                 }
                 retBool = true;
             }
-            catch (System.Net.Sockets.SocketException)
+            catch (System.Net.Sockets.SocketException se)
             {
+                // No reply within the receive timeout is the normal end of the search.
+                retBool = SocketError.TimedOut == se.SocketErrorCode;
             }
             catch (Exception)
             {
                 return retBool;
             }
-            if (null != fmDns)
+            finally
             {
-                fmDns.Close();
+                if (null != fmDns)
+                {
+                    fmDns.Close();
+                }
             }
             return retBool;
         }
@@ -287,12 +291,12 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
             try
             {
                 RespBodyStr = null;
-                HttpResponseMessage rsp = new HttpResponseMessage();
+                HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Post, ServerUrl) { Content = EndodedCont };
                 if (null != cookie)
                 {
-                    rsp.Headers.Add("Cookie", cookie);
+                    req.Headers.Add("Cookie", cookie);
                 }
-                rsp = client.PostAsync(ServerUrl, EndodedCont).Result;
+                HttpResponseMessage rsp = client.SendAsync(req).Result;
                 
                 if (System.Net.HttpStatusCode.OK != rsp.StatusCode)
                 {
@@ -348,10 +352,10 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
             try
             {
                 RespBodyStr = null;
-                HttpResponseMessage rsp = new HttpResponseMessage();
+                HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Post, ServerUrl);
                 if (null != cookie)
                 {
-                    rsp.Headers.Add("Cookie", cookie);
+                    req.Headers.Add("Cookie", cookie);
                 }
                 var formDatCont = new MultipartFormDataContent();
                 var streamCont = new StreamContent(File.OpenRead(fileName));
@@ -360,7 +364,8 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
                     FileName = Path.GetFileName(fileName)
                 };
                 formDatCont.Add(streamCont);
-                rsp = client.PostAsync(ServerUrl, formDatCont).Result;
+                req.Content = formDatCont;
+                HttpResponseMessage rsp = client.SendAsync(req).Result;
                 if (HttpStatusCode.OK != rsp.StatusCode)
                 {
                     ExceptionErrorStr = string.Format("ERROR = {0}", rsp.StatusCode);
@@ -410,12 +415,12 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
             try
             {
                 RespBodyStr = null;
-                HttpResponseMessage rsp = new HttpResponseMessage();
+                HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Get, ServerUrl);
                 if (null != cookie)
                 {
-                    rsp.Headers.Add("Cookie", cookie);
+                    req.Headers.Add("Cookie", cookie);
                 }
-                rsp = client.GetAsync(ServerUrl).Result;
+                HttpResponseMessage rsp = client.SendAsync(req).Result;
                 if (HttpStatusCode.OK != rsp.StatusCode)
                 {
                     ExceptionErrorStr = string.Format("ERROR = {0}", rsp.StatusCode);
@@ -465,12 +470,12 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
             try
             {
                 RespBodyStr = null;
-                HttpResponseMessage rsp = new HttpResponseMessage();
+                HttpRequestMessage req = new HttpRequestMessage(HttpMethod.Get, ServerUrl);
                 if (null != cookie)
                 {
-                    rsp.Headers.Add("Cookie", cookie);
+                    req.Headers.Add("Cookie", cookie);
                 }
-                rsp = client.GetAsync(ServerUrl).Result;
+                HttpResponseMessage rsp = client.SendAsync(req).Result;
                 if (HttpStatusCode.OK != rsp.StatusCode)
                 {
                     ExceptionErrorStr = string.Format("ERROR = {0}", rsp.StatusCode);
@@ -674,7 +679,7 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
                     if (obj.IsDefined("internal_code") && ("0" != obj.internal_code))
                     {
                         Program.WriteLogError(string.Format("Error:(Register) obj.IsDefined(internal_code) code. {0}", obj.internal_code));
-                        retInternalCode = obj.internal_code;
+                        retInternalCode = int.Parse(obj.internal_code);
                     }
                     return retInternalCode;
                 }
@@ -766,7 +771,7 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
                     if (obj.IsDefined("internal_code") && ("0" != obj.internal_code))
                     {
                         Program.WriteLogError(string.Format("Error:(DeleteJob) obj.IsDefined(internal_code) code. {0}", obj.internal_code));
-                        retInternalCode = obj.internal_code;
+                        retInternalCode = int.Parse(obj.internal_code);
                     }
                     return retInternalCode;
                 }

@@ -51,7 +51,7 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
 
             string ip = scannerInfo.IPv4.Length > 1 ? scannerInfo.IPv4 : scannerInfo.IPv6;
             string serial = scannerInfo.SerialNumber.Length > 1 ? "_" + scannerInfo.SerialNumber : "";
-            settingParam.OutputFileName = Dir.TranslateToSafeFileName(string.Format("JOB_{0}{1}_{2}.json", ip, serial, DateTime.Now.ToString("yyyyMMddhhmmss")));
+            settingParam.OutputFileName = Dir.TranslateToSafeFileName(string.Format("JOB_{0}{1}_{2}.json", ip, serial, DateTime.Now.ToString("yyyyMMddHHmmss")));
             string path = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
             File.WriteAllText(path, jobs.ToString());
             return string.Format("{0} :  {1}: {2}", Resources.MSG_task_completed, Resources.File_save_location, path);

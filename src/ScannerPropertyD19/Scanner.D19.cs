@@ -16,14 +16,14 @@ namespace DRScannerAdministrationTool.ScannerPropertyD19
         public string Gmtoff { get; set; }
 
         /// <summary>
-        /// An offset such as "+09:00" is shown as "UTC+09:00". An empty offset shows "-", the same
-        /// placeholder the other display properties use for "no value".
+        /// An offset such as "+09:00" is shown as "UTC+09:00". An empty or missing offset shows "-",
+        /// the same placeholder the other display properties use for "no value".
         /// </summary>
         public string GmtoffToDisplay
         {
             get
             {
-                if (Gmtoff.Length > 0)
+                if (Gmtoff?.Length > 0)
                     return "UTC" + Gmtoff;
                 else
                     return "-";
@@ -391,7 +391,7 @@ namespace DRScannerAdministrationTool.ScannerPropertyD19
 
         /// <summary>
         /// Each available SSID is followed by CRLF, including the last one. So ["a","b"] gives
-        /// "a\r\nb\r\n", and an empty array gives an empty string.
+        /// "a\r\nb\r\n", and an empty or missing array gives an empty string.
         /// </summary>
         public string AvailToDisplay
         {
@@ -399,7 +399,7 @@ namespace DRScannerAdministrationTool.ScannerPropertyD19
             {
                 string retStr = string.Empty;
                 // The SSIDs keep the order in which they were received.
-                for (int i = 0; i < this.Avail.Length; i++)
+                for (int i = 0; i < this.Avail?.Length; i++)
                 {
                     string avail = this.Avail[i];
                     retStr += avail + "\r\n";

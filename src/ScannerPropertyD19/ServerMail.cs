@@ -36,12 +36,12 @@ namespace DRScannerAdministrationTool.ScannerPropertyD19
             }
         }
         /// <summary>
-        /// Calling ToString on a null Server throws.
+        /// A missing or null Server shows an empty value.
         /// </summary>
         public string ServerToDisplay
         {
             get {
-                return Server.ToString();
+                return Server ?? string.Empty;
             }
         }
         public string PortToDisplay

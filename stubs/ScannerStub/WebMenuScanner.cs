@@ -1,7 +1,8 @@
 // Stand-in for the second LAN family's web menu (what src/ResNetworkClientForS150/WebMenuClient.cs
 // requests): login with the job password (a cookie), the job list read and registered with the
-// job password, the firmware upload (after login), and the device information. What it
-// receives it keeps in its data folder.
+// job password (a job list that is not a JSON array is refused with an internal code), the
+// firmware upload (after login), and the device information. What it receives it keeps in its
+// data folder.
 using System.Net;
 using System.Text.Json.Nodes;
 
@@ -13,6 +14,9 @@ public class WebMenuScanner
     private readonly string jobPassword;
     private readonly string serial;
     private readonly HashSet<string> cookies = new();
+
+    /// <summary>The internal code answered, with result -2, for a job list that is not a JSON array.</summary>
+    public const int InvalidJobList = 4;
 
     public WebMenuScanner(string dataDir, string jobPassword, string serial)
     {
@@ -67,6 +71,10 @@ public class WebMenuScanner
                 else if (put["get_only"] != null)
                 {
                     Http.SendText(response, "{\"jobs\":" + File.ReadAllText(DataFile("jobs.json")) + "}");
+                }
+                else if (put["jobs"] is not JsonArray)
+                {
+                    Http.SendText(response, "{\"result\":-2,\"internal_code\":\"" + InvalidJobList + "\"}");
                 }
                 else
                 {
