@@ -34,6 +34,11 @@ namespace DRScannerAdministrationTool
         private UpdateSettingParam _UpdateSettingParam;
 
         /// <summary>
+        /// Temporary folder of the decrypted certificate package, removed when the task has run
+        /// </summary>
+        private string CertificatePackageFolder;
+
+        /// <summary>
         /// Store PROCESS_TYPE
         /// </summary>
         private PROCESS_TYPE ProcessType { get; set; }
@@ -142,6 +147,11 @@ namespace DRScannerAdministrationTool
                 // Rethrowing with "throw ex" resets the stack trace to this line. The logged
                 // exception keeps the original trace.
                 throw ex;
+            }
+            finally {
+                if (CertificatePackageFolder != null) {
+                    Directory.Delete(CertificatePackageFolder, true);
+                }
             }
         }
 
@@ -255,6 +265,15 @@ namespace DRScannerAdministrationTool
                 JV = (JValue)ProcessObj["processname"];
                 if (JV != null) {
                     _UpdateSettingParam.ProcessName = (string)JV.Value;
+                }
+                if (ProcessType == PROCESS_TYPE.IMPORT_CERTIFICATE && !string.IsNullOrEmpty(_UpdateSettingParam.Password)) {
+                    // The package holding the passphrase is kept encrypted in the task folder; the
+                    // run sends a decrypted copy from a temporary folder of its own.
+                    CertificatePackageFolder = Path.GetDirectoryName(Dir.CreateTempFileName(".zip"));
+                    string package = Path.Combine(CertificatePackageFolder, Path.GetFileName(_UpdateSettingParam.FileName));
+                    D19Crypto.FileDecrypt(_UpdateSettingParam.FileName, package, CRYPT_KEY);
+                    _UpdateSettingParam.FileName = package;
+                    _UpdateSettingParam.FolderPath = CertificatePackageFolder;
                 }
                 _UpdateSettingParam.ProcessType = ProcessType;
             }
@@ -388,7 +407,7 @@ namespace DRScannerAdministrationTool
                 if (JV != null) {
                     DateTime TagetTime;
                     TagetTime = DateTime.Now;
-                    JV.Value = TagetTime.ToString("yyyy-MM-ddTHH:mm:sszzzz");
+                    JV.Value = TagetTime.ToString("yyyy-MM-ddTHH:mm:sszzzz", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 JV = (JValue)TaskObj["times_runs"];
                 if (JV != null) {

@@ -76,7 +76,7 @@ namespace DRScannerAdministrationTool.Tests
             {
                 var found = new List<ScannerInfoFormDNS>();
                 Assert.True(new WebApiClient().GetHostList(found));
-                Assert.Equal(new[] { "127.0.0.2 STUB0001 Stub Scanner A fd00::2", "127.0.0.3 STUB0002 Stub Scanner B fd00::3" },
+                Assert.Equal(new[] { "127.0.0.2 STUB0001 Stub Scanner A fd00::2", "127.0.0.3 STUB0002 Stub Scanner B -" },
                     found.Select(s => string.Join(" ", s.IPv4, s.SerialNumber, s.DeviceName, s.IPv6)).OrderBy(s => s));
             }
         }

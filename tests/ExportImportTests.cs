@@ -45,7 +45,7 @@ namespace DRScannerAdministrationTool.Tests
                 form.Show();
                 UiDriver.Click(form, "button_Execution");
                 var started = DateTime.Now;
-                while (!UiDriver.Field<bool>(form, "IsProcessFinished") && DateTime.Now - started < TimeSpan.FromMinutes(2))
+                while (!UiDriver.Field<System.Threading.Tasks.Task>(form, "ProcessTask").IsCompleted && DateTime.Now - started < TimeSpan.FromMinutes(2))
                 {
                     Application.DoEvents();
                     System.Threading.Thread.Sleep(20);
@@ -106,6 +106,18 @@ namespace DRScannerAdministrationTool.Tests
             Assert.All(files, f => Assert.Contains(f, results[0] + results[1]));
             Assert.Equal(2, (int)Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(files.Single(f => results[0].Contains(f))))["buzzer"]["volume"]);
             Assert.Equal(1, (int)Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(files.Single(f => results[1].Contains(f))))["buzzer"]["volume"]);
+
+            // Stopped during a run, the dialog processes the scanners again when executed once more.
+            var again = new List<ScannerInfo> { lan };
+            var form = new Form_Confirmation(again, new ExportScannerSettingParam { ProcessType = PROCESS_TYPE.EXPORT_SCANNER_SETTING, ProcessName = "again", OutputPath = output });
+            form.Show();
+            UiDriver.Click(form, "button_Execution");
+            UiDriver.Click(form, "button_Stop");
+            while (!UiDriver.Field<System.Threading.Tasks.Task>(form, "ProcessTask").IsCompleted)
+            {
+                Application.DoEvents();
+            }
+            AssertCompleted(Run(form, again));
         }
 
         [Fact]

@@ -103,9 +103,20 @@ namespace DRScannerAdministrationTool.Tests
                     Assert.Empty(ui.MessageTexts);
                     Assert.Empty(UiDriver.Field<TreeView>(viewer, "treeView_LogFiles").Nodes[0].Nodes);
                 }
+                // A file named otherwise is reported, and the list still sorts by a column clicked.
+                Directory.CreateDirectory(TaskLogFolder);
+                File.WriteAllText(Path.Combine(TaskLogFolder, "notes.csv"), "");
+                using (var ui = new UiDriver().Answer(DialogResult.OK).Answer(DialogResult.OK))
+                using (var viewer = new Form_TaskLogsViewer())
+                {
+                    typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(UiDriver.Field<ListView>(viewer, "listView_Log"), new object[] { new ColumnClickEventArgs(1) });
+                    Assert.Single(ui.MessageTexts);
+                }
             }
             finally
             {
+                if (Directory.Exists(TaskLogFolder)) Directory.Delete(TaskLogFolder, true);
                 if (Directory.Exists(aside)) Directory.Move(aside, TaskLogFolder);
             }
             // Registering with notification saves the SMTP settings machine-wide.
@@ -205,6 +216,87 @@ namespace DRScannerAdministrationTool.Tests
             Directory.Delete(scheduler, true);
             Directory.Delete(output, true);
             foreach (string file in Directory.GetFiles(TaskFolder, "*.json").Concat(Directory.GetFiles(TaskLogFolder, "*.csv")).Where(f => File.ReadAllText(f).Contains(taskName)))
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ReservedCertificateTaskKeepsThePassphraseOutOfPlainSight_ThaiLeapDayStart_TheRunSendsItToTheScanner()
+        {
+            string scheduler = Path.Combine(Path.GetTempPath(), "scheduler-" + Guid.NewGuid().ToString("N"));
+            string data = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("TASKSCHEDULER_STUB_DIR", scheduler);
+            string taskName = "certificate " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            const string passphrase = "pfx-passphrase-42";
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            using (new StandIn($"--lan 18096 --password pw --serial CERT01 --data {data}"))
+            {
+                var scanners = new List<ScannerInfo> { LanScannerTests.LanScanner(18096, "pw") };
+                string folder = Path.GetDirectoryName(Dir.CreateTempFileName(".pfx"));
+                var param = new UpdateSettingParam
+                {
+                    ProcessType = PROCESS_TYPE.IMPORT_CERTIFICATE, ProcessName = "Certificate", FileName = Path.Combine(folder, "server.pfx"), FolderPath = folder,
+                    CertType = UpdateSettingParam.CERT_TYPE.SERVER, Password = passphrase,
+                    UpdateType = ResAgentClient.UPDATETYPE.SETTINGFILE, UpdateSubTypeForSettingsFile = ResAgentClient.UPDATESUBTYPE_SETTING_FILE.SCANNER_CERTIFICATE,
+                };
+                param.NetworkFilePath = param.FileName;
+                File.WriteAllText(param.FileName, "stand-in server certificate");
+                using (var form = new Form_Confirmation(scanners, param))
+                using (var ui = new UiDriver()
+                    .On<Form_RegistTask>(f =>
+                    {
+                        UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
+                        UiDriver.Field<ComboBox>(f, "comboBox_start_type").SelectedIndex = 1;
+                        UiDriver.Field<DateTimePicker>(f, "dateTimePicker_Task_date").Value = new DateTime(2028, 2, 29, 10, 30, 0);
+                        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                        try
+                        {
+                            UiDriver.Click(f, "button_OK");
+                        }
+                        finally
+                        {
+                            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                        }
+                    })
+                    .Answer(DialogResult.Yes)
+                    .Answer(DialogResult.OK))
+                {
+                    form.Show();
+                    UiDriver.Click(form, "button_Register");
+                    Assert.True(ui.Done);
+                }
+                var task = new TaskScheduler.TaskScheduler().GetFolder("DR-Scanner Admin").GetTasks(0).Cast<TaskScheduler.RegisteredTask>().Single(t => t.Name == taskName);
+                Assert.Equal("2028-02-29T10:30:00", task.Definition.Triggers.Time.Single().StartBoundary);
+                string taskFile = task.Definition.Actions.Exec.Single().Arguments;
+                string taskData = Path.Combine(TaskFolder, Path.GetFileNameWithoutExtension(taskFile));
+                // Neither the task file nor the package in the task folder, unpacked where it unpacks, shows the passphrase.
+                foreach (string file in Directory.GetFiles(taskData).Append(Path.Combine(TaskFolder, taskFile)))
+                {
+                    Assert.DoesNotContain(passphrase, File.ReadAllText(file));
+                    string unzipped = Path.Combine(data, Path.GetFileName(file) + "_unzipped");
+                    try
+                    {
+                        System.IO.Compression.ZipFile.ExtractToDirectory(file, unzipped);
+                    }
+                    catch (InvalidDataException)
+                    {
+                        continue;
+                    }
+                    Assert.All(Directory.GetFiles(unzipped), f => Assert.DoesNotContain(passphrase, File.ReadAllText(f)));
+                }
+
+                Assert.Equal(0, RunProgram(taskFile));
+                string received = Directory.GetFiles(Path.Combine(data, "lan"), "cert_server_*").Single();
+                System.IO.Compression.ZipFile.ExtractToDirectory(received, received + "_unzipped");
+                Assert.Equal("stand-in server certificate", File.ReadAllText(Path.Combine(received + "_unzipped", "server.pfx")));
+                Assert.Equal(passphrase, (string)JObject.Parse(File.ReadAllText(Path.Combine(received + "_unzipped", "additional_data.json")))["password"]);
+                Directory.Delete(taskData, true);
+                File.Delete(Path.Combine(TaskFolder, taskFile));
+            }
+            Directory.Delete(scheduler, true);
+            Directory.Delete(data, true);
+            foreach (string file in Directory.GetFiles(TaskLogFolder, "*.csv").Where(f => File.ReadAllText(f).Contains(taskName)))
             {
                 File.Delete(file);
             }

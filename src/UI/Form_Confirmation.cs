@@ -642,6 +642,8 @@ namespace DRScannerAdministrationTool.UI
                 Program.WriteLogOperation(MethodBase.GetCurrentMethod().Name);
 
                 IsStarted = true;
+                // A stop asked for during an earlier run does not carry over to this one.
+                IsStopped = false;
 
                 //実行と閉じるボタンを無効化
                 button_Execution.Enabled = false;

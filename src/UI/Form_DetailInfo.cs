@@ -1252,15 +1252,16 @@ namespace DRScannerAdministrationTool.UI
 		}
 
 		/// <summary>
-		/// Remembers the current widths so the next rebuild of the columns reuses them.
+		/// Remembers the widths, the column being resized at its new width, so the next rebuild of
+		/// the columns reuses them.
 		/// </summary>
 		private void ListView1_ColumnWidthChanging(object sender, ColumnWidthChangingEventArgs e)
 		{
 			try
 			{
-				ColumnItemWidth = listView_ScannerInfo.Columns[0].Width;
-				ColumnInfo1Width = listView_ScannerInfo.Columns[1].Width;
-				ColumnInfo2Width = listView_ScannerInfo.Columns[2].Width;
+				ColumnItemWidth = e.ColumnIndex == 0 ? e.NewWidth : listView_ScannerInfo.Columns[0].Width;
+				ColumnInfo1Width = e.ColumnIndex == 1 ? e.NewWidth : listView_ScannerInfo.Columns[1].Width;
+				ColumnInfo2Width = e.ColumnIndex == 2 ? e.NewWidth : listView_ScannerInfo.Columns[2].Width;
 			}
 			catch (Exception ex)
 			{
@@ -1280,7 +1281,7 @@ namespace DRScannerAdministrationTool.UI
 			{
 				try
 				{
-					var J = List[Key.ToUpper()];
+					var J = List[Key.ToUpperInvariant()];
 
 					if (J is not null)
 					{

@@ -105,7 +105,7 @@ namespace DRScannerAdministrationTool.UI
                 {
                     Title = Resources.File_selection,
                     Filter = Resources.JSON_file + "(*.json)|*.json;",
-                    InitialDirectory = @"@C:",
+                    InitialDirectory = @"C:",
                 };
 
                 if (ofd.ShowDialog() == DialogResult.OK)
@@ -637,7 +637,7 @@ namespace DRScannerAdministrationTool.UI
 
                 try
                 {
-                    JToken jvalue = LocalizeFileObj[Key.ToUpper()];
+                    JToken jvalue = LocalizeFileObj[Key.ToUpperInvariant()];
                     if (jvalue != null)
                     {
                         strValue = jvalue.ToString();

@@ -159,7 +159,7 @@ namespace DRScannerAdministrationTool.UI
                 TaskScheduler.IPrincipal principal = taskDefinition.Principal;
                 // タスクの説明を設定
                 regInfo.Author = Environment.UserDomainName + @"\" + Environment.UserName;
-                regInfo.Date = CreationTime.ToString("yyyy-MM-ddTHH:mm:ss");
+                regInfo.Date = CreationTime.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 regInfo.Description = textBox_TaskComment.Text;
                 principal.UserId = regInfo.Author;
                 // S4U runs the task as the registering user without storing that user's password,
@@ -177,13 +177,11 @@ namespace DRScannerAdministrationTool.UI
                     // future once the task has been registered.
                     DateTime dt = DateTime.Now.AddSeconds(10);
                     // Under a Thai culture, DateTime.ToString writes the year in the Thai Buddhist
-                    // calendar, 543 years ahead of the Gregorian one. Taking 543 off first makes
-                    // the string carry the Gregorian year, e.g. 2024 becomes 1481, which formats
-                    // as "2024".
+                    // calendar, 543 years ahead of the Gregorian one, so the string is written in
+                    // the invariant culture, which keeps the Gregorian date, 29 February included.
                     if (System.Threading.Thread.CurrentThread.CurrentCulture.Name.StartsWith("th"))
                     {//TaiYear
-                        DateTime dt1 = new DateTime(dt.Year -543, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
-                        trigger.StartBoundary = dt1.ToString("yyyy-MM-ddTHH:mm:ss");
+                        trigger.StartBoundary = dt.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -193,12 +191,12 @@ namespace DRScannerAdministrationTool.UI
                 }
                 else
                 {
-                    // Same Thai year shift as the immediate case, applied to the picker value.
+                    // The same Gregorian year as the immediate case, for the picker value.
                     if (System.Threading.Thread.CurrentThread.CurrentCulture.Name.StartsWith("th"))
                     {//TaiYear
-                        DateTime dt = new DateTime(dateTimePicker_Task_date.Value.Year - 543, dateTimePicker_Task_date.Value.Month, dateTimePicker_Task_date.Value.Day, dateTimePicker_Task_date.Value.Hour, dateTimePicker_Task_date.Value.Minute, dateTimePicker_Task_date.Value.Second);
+                        DateTime dt = dateTimePicker_Task_date.Value;
                         // Seconds are always written as 00, so the task starts on a whole minute.
-                        trigger.StartBoundary = dt.ToString("yyyy-MM-ddTHH:mm:00");
+                        trigger.StartBoundary = dt.ToString("yyyy-MM-ddTHH:mm:00", System.Globalization.CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -349,10 +347,10 @@ namespace DRScannerAdministrationTool.UI
             Newtonsoft.Json.Linq.JObject root = new Newtonsoft.Json.Linq.JObject();
             root.Add("id", new Newtonsoft.Json.Linq.JValue(TaskID));
             root.Add("name", new Newtonsoft.Json.Linq.JValue(textBox_TaskName.Text));
-            root.Add("creation_datetime", new Newtonsoft.Json.Linq.JValue(CreationTime.ToString("yyyy-MM-ddTHH:mm:ss")));
+            root.Add("creation_datetime", new Newtonsoft.Json.Linq.JValue(CreationTime.ToString("yyyy-MM-ddTHH:mm:ss", System.Globalization.CultureInfo.InvariantCulture)));
             // This one timestamp is reused for every scanner's "time" field.
             DateTime now = DateTime.Now;
-            root.Add("lastmodefied_datetime", new Newtonsoft.Json.Linq.JValue(now.ToString("yyyy-MM-ddTHH:mm:sszzzz")));
+            root.Add("lastmodefied_datetime", new Newtonsoft.Json.Linq.JValue(now.ToString("yyyy-MM-ddTHH:mm:sszzzz", System.Globalization.CultureInfo.InvariantCulture)));
             root.Add("status", new Newtonsoft.Json.Linq.JValue(@"nomal"));
             root.Add("times_runs", new Newtonsoft.Json.Linq.JValue(0L));
 
@@ -450,7 +448,7 @@ namespace DRScannerAdministrationTool.UI
                                 // The "time" property is replaced by the moment the file was
                                 // built. It uses the same `now` as lastmodefied_datetime, so the
                                 // two always agree.
-                                scanner.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(now.ToString("yyyy-MM-ddTHH:mm:sszzzz")));
+                                scanner.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(now.ToString("yyyy-MM-ddTHH:mm:sszzzz", System.Globalization.CultureInfo.InvariantCulture)));
                             }
                             else
                             {
@@ -501,8 +499,9 @@ namespace DRScannerAdministrationTool.UI
                     if (ProcessType == Param.PROCESS_TYPE.IMPORT_CERTIFICATE && !string.IsNullOrEmpty(UpdateScannerSetting.Password))
                     {//パスフレーズありの場合、ファイル移動してから再圧縮。
                         // The passphrase goes into the archive in plain form next to the
-                        // certificate. Both loose files are deleted after zipping, so only the zip
-                        // stays in the task folder.
+                        // certificate, as the scanner reads it. Both loose files are deleted after
+                        // zipping, and the zip is kept in the task folder encrypted with the task
+                        // key; the task run decrypts it.
                         Newtonsoft.Json.Linq.JObject additional = new Newtonsoft.Json.Linq.JObject();
                         additional.Add("password", new Newtonsoft.Json.Linq.JValue(UpdateScannerSetting.Password));
                         System.IO.File.WriteAllText(System.IO.Path.Combine(idFolderPath,"additional_data.json"), additional.ToString());
@@ -514,21 +513,23 @@ namespace DRScannerAdministrationTool.UI
                         {
                             System.IO.File.Delete(tmpzipfilename);
                         }
+                        // A package left by an earlier attempt with this TaskID is not packed again.
+                        System.IO.File.Delete(System.IO.Path.Combine(idFolderPath, $"{TaskID}.zip"));
                         // The archive is built in the temp folder because it cannot be written
-                        // into the folder it packs. It is moved into the task folder afterwards.
+                        // into the folder it packs. It is written encrypted into the task folder
+                        // afterwards.
                         System.IO.Compression.ZipFile.CreateFromDirectory(idFolderPath, tmpzipfilename, System.IO.Compression.CompressionLevel.Optimal, false);
 
                         string newzip = System.IO.Path.Combine(idFolderPath, $"{TaskID}.zip");
-                        System.IO.File.Move(tmpzipfilename, newzip);
+                        Utility.D19Crypto.FileEncrypt(tmpzipfilename, newzip, PasswordAesKey);
+                        System.IO.File.Delete(tmpzipfilename);
                         System.IO.File.Delete(System.IO.Path.Combine(idFolderPath, System.IO.Path.GetFileName(UpdateScannerSetting.FileName)));
                         System.IO.File.Delete(System.IO.Path.Combine(idFolderPath, "additional_data.json"));
-                        // From here on, FileName points to the zip inside the task folder, and
-                        // "filename" in the file is updated to match.
-                        UpdateScannerSetting.FileName = newzip;
-
+                        // "filename" in the file points to the zip inside the task folder, while
+                        // FileName keeps the chosen certificate for another attempt.
                         if (process_info != null)
                         {
-                            ((Newtonsoft.Json.Linq.JValue)process_info["filename"]).Value = System.IO.Path.Combine(idFolderPath, System.IO.Path.GetFileName(UpdateScannerSetting.FileName));
+                            ((Newtonsoft.Json.Linq.JValue)process_info["filename"]).Value = newzip;
                         }
                     }
                 }

@@ -38,12 +38,12 @@ namespace DRScannerAdministrationTool.UI
                 InitializeLocalize();
                 InitializeList();
 
-                InitTreeView();
-
                 // Create an instance of a ListView column sorter and assign it
-                // to the ListView control.
+                // to the ListView control, before a log file the tree cannot read stops the setup.
                 lvwTaskListColumnSorter = new ListViewColumnSorter();
                 this.listView_Log.ListViewItemSorter = lvwTaskListColumnSorter;
+
+                InitTreeView();
             }
             catch (Exception ex)
             {
@@ -291,7 +291,7 @@ namespace DRScannerAdministrationTool.UI
                 string path = (string)node.Tag;
                 if (path.Length == 0 || !File.Exists(path))
                 {
-                    new FileNotFoundException();
+                    throw new FileNotFoundException();
                 }
 
                 SaveFileDialog dialog = new SaveFileDialog
@@ -329,7 +329,7 @@ namespace DRScannerAdministrationTool.UI
                 string path = (string)node.Tag;
                 if (path.Length == 0 || !File.Exists(path))
                 {
-                    new FileNotFoundException();
+                    throw new FileNotFoundException();
                 }
 
                 // 削除確認ダイアログ

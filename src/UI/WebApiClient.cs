@@ -233,10 +233,11 @@ namespace DRScannerAdministrationTool.UI
                 while (true)
                 {
                     // The sender's endpoint is written into localEndPoint. When nothing arrives
-                    // within the 10 s ReceiveTimeout, a SocketException ends the loop and Receive
-                    // returns false.
-                    socket.ReceiveFrom(receiveData, receiveData.Length, SocketFlags.None, ref localEndPoint);
-                    string result2 = Encoding.UTF8.GetString(receiveData, 0, receiveData.Length);
+                    // within the 10 s ReceiveTimeout, a SocketException ends the loop, which is the
+                    // normal end of the search once the scanners have answered. Only the bytes of
+                    // this packet are read, not those an earlier, longer one left in the buffer.
+                    int receivedLength = socket.ReceiveFrom(receiveData, receiveData.Length, SocketFlags.None, ref localEndPoint);
+                    string result2 = Encoding.UTF8.GetString(receiveData, 0, receivedLength);
 
                     int modelNameIndex = result2.IndexOf(hexModelName);
                     int mfgIndex = result2.IndexOf(hexMfg);
@@ -340,6 +341,7 @@ namespace DRScannerAdministrationTool.UI
             }
             catch (SocketException ex)
             {
+                result = ex.SocketErrorCode == SocketError.TimedOut;
                 Program.WriteLogError("Message : " + ex.Message + "\r\n\r\n" +
                                         "ErrorCode : " + ex.ErrorCode.ToString() + "\r\n\r\n" +
                                         "StackTrace : " + ex.StackTrace + "\r\n\r\n" +
@@ -364,25 +366,27 @@ namespace DRScannerAdministrationTool.UI
         }
 
         /// <summary>
-        /// Sends one mDNS query, then listens for about 5 s, updating scannerList in place. Returns
-        /// false if the send or the receive fails.
+        /// Listens, sends one mDNS query after a 2 s pause, and goes on listening for about 5 s,
+        /// updating scannerList in place. Returns false if the send or the receive fails.
         /// </summary>
         public bool GetHostList(List<ScannerInfoFormDNS> scannerList)
         {
             Program.WriteLogDebug(MethodBase.GetCurrentMethod().Name);
 
-            bool result = Send(FmDnsIp, FmDnsPort);
-
-            // Listening starts only after this 2 s pause, and after the send socket has been
-            // closed.
-            Thread.Sleep(2 * 1000);
-
-            if (result)
+            bool result = false;
+            // The query goes out on its own thread after this 2 s pause, when Receive below is
+            // already listening, so the replies that come at once are kept.
+            Thread sender = new Thread(() =>
             {
-                result = Receive(FmDnsIp, FmDnsPort, scannerList);
-            }
+                Thread.Sleep(2 * 1000);
+                result = Send(FmDnsIp, FmDnsPort);
+            });
+            sender.Start();
 
-            return result;
+            bool received = Receive(FmDnsIp, FmDnsPort, scannerList);
+            sender.Join();
+
+            return result && received;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the hosts the program talks to (run on this machine only):
-//   --mdns                  announces two scanners by mDNS (TXT records) to 224.0.0.251:5353,
+//   --mdns                  answers mDNS queries for two scanners (TXT records) on 224.0.0.251:5353,
 //                           only inside a network namespace that holds loopback alone.
 //   --lan PORT              a LAN scanner's web API on 127.0.0.1:PORT
 //   --password PW           the LAN scanner's password (default: empty)
