@@ -478,6 +478,12 @@ namespace DRScannerAdministrationTool.UI
             button_Close.Enabled = IsProcessFinished;
         }
 
+        // The worker threads read the grid on the UI thread, where the user edits it.
+        private object CellValue(int index, int column)
+        {
+            return Invoke(new Func<object>(() => dataGridView.Rows[index].Cells[column].Value));
+        }
+
         private void ShowMessage(int index, string message)
         {
             try
@@ -541,12 +547,13 @@ namespace DRScannerAdministrationTool.UI
                 Program.WriteLogDebug(MethodBase.GetCurrentMethod().Name);
 
                 // Check if the scanner is selected
-                if (dataGridView.Rows[index].Cells[Column_Active.Index].Value == null)
+                var active = CellValue(index, Column_Active.Index);
+                if (active == null)
                     return "";
 
                 // The check-box cell holds a boxed bool, so ToString gives "True" or "False" for
                 // bool.Parse.
-                var bChecked = bool.Parse(dataGridView.Rows[index].Cells[Column_Active.Index].Value.ToString());
+                var bChecked = bool.Parse(active.ToString());
                 string strResult = bChecked ? DataGridView_SetPingResult(index) : "";
                 return strResult;
         }
@@ -564,8 +571,8 @@ namespace DRScannerAdministrationTool.UI
             try
             {
                 // Get IP address from datagridview
-                var strIpv4 = dataGridView.Rows[i].Cells[Column_NetworkV4_Ip.Index].Value.ToString();
-                var strIpv6 = dataGridView.Rows[i].Cells[Column_NetworkV6_Ip.Index].Value.ToString();
+                var strIpv4 = CellValue(i, Column_NetworkV4_Ip.Index).ToString();
+                var strIpv6 = CellValue(i, Column_NetworkV6_Ip.Index).ToString();
 
                 var strResult = "";
                 // IPv4 is pinged when present. IPv6 is tried only when IPv4 is the "-"
