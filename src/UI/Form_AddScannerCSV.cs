@@ -452,7 +452,7 @@ namespace DRScannerAdministrationTool.UI
                     return;
                 }
 
-                // The pings run off the UI thread. Each grid update is sent back through Invoke,
+                // The pings run off the UI thread. Each grid read and update goes through Invoke,
                 // which blocks the worker until the UI thread has applied it.
                 ProcessTask = new Task(ParallelProcess);
                 ProcessTask.Start();
@@ -478,7 +478,9 @@ namespace DRScannerAdministrationTool.UI
             button_Close.Enabled = IsProcessFinished;
         }
 
-        // The worker threads read the grid on the UI thread, where the user edits it.
+        /// <summary>
+        /// Reads a cell for the worker threads on the UI thread, where the user edits the grid.
+        /// </summary>
         private object CellValue(int index, int column)
         {
             return Invoke(new Func<object>(() => dataGridView.Rows[index].Cells[column].Value));
