@@ -432,10 +432,10 @@ namespace DRScannerAdministrationTool
                         // keeps the encrypted form that ReadScannerParam decrypts.
                         if (string.Compare(prop.Name.ToLower(), "password") == 0 || string.Compare(prop.Name.ToLower(), "scannerpw") == 0) {
                             string cinfo = COTCrypt.EncryptString((string)prop.GetValue(sc), CRYPT_KEY);
-                            scannerinfotext.Add(prop.Name.ToLower(), new JValue(cinfo));
+                            scannerinfotext.Add(prop.Name.ToLowerInvariant(), new JValue(cinfo));
                         }
                         else {
-                            scannerinfotext.Add(prop.Name.ToLower(), new JValue(prop.GetValue(sc)));
+                            scannerinfotext.Add(prop.Name.ToLowerInvariant(), new JValue(prop.GetValue(sc)));
                         }
 
                     }

@@ -24,6 +24,8 @@ namespace DRScannerAdministrationTool.Tests
             // The program as built, with the logging stand-in beside it.
             string exe = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Form_Main).Assembly.Location), "..", "..", "..", "..", "src", "bin", "Debug", "net48", "DRScannerAdministrationTool.exe"));
             var start = new ProcessStartInfo("mono", $"\"{exe}\" {taskFile}") { UseShellExecute = false, WorkingDirectory = Path.GetDirectoryName(exe) };
+            // Under a Turkish locale, where "I" lower-cases to a dotless "ı".
+            start.EnvironmentVariables["LANG"] = "tr_TR.UTF-8";
             using (var process = Process.Start(start))
             {
                 Assert.True(process.WaitForExit(120000), "the windowless run did not end");
@@ -132,7 +134,16 @@ namespace DRScannerAdministrationTool.Tests
                         UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
                         UiDriver.Field<CheckBox>(f, "checkBox_Notify").Checked = true;
                         f.SMTPNotificationInfo = new SMTP.COTSMTPAccountInfo { SMPThost = "127.0.0.1", SMTPPort = 8025, SSLConnectionType = 3, SMTPAccount = "admin@example.org", SMTPTo = "operator@example.org" };
-                        UiDriver.Click(f, "button_OK");
+                        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("tr-TR");
+                        try
+                        {
+                            UiDriver.Click(f, "button_OK");
+                        }
+                        finally
+                        {
+                            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                        }
                     })
                     // Under Mono the OK button's DialogResult starts the close, and its confirmation,
                     // before the click handler's success message.
@@ -196,6 +207,7 @@ namespace DRScannerAdministrationTool.Tests
                 stored = JObject.Parse(File.ReadAllText(Path.Combine(TaskFolder, taskFile)));
                 Assert.Equal(2L, (long)stored["times_runs"]);
                 Assert.Equal(1L, (long)stored["scanner_info"][0]["run_times"]);
+                Assert.Equal("127.0.0.1", (string)stored["scanner_info"][0]["ipv4"]);
 
                 // The main window's task-log command lists the run's CSV.
                 string[] nodes = null;

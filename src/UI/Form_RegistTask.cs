@@ -369,11 +369,11 @@ namespace DRScannerAdministrationTool.UI
                         string encStr = DRScannerAdministrationTool.Utility.COTCrypt.EncryptString(
                             (string)p.GetValue(ExportScannerSetting), PasswordAesKey);
 
-                        process_info.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(encStr));
+                        process_info.Add(p.Name.ToLowerInvariant(), new Newtonsoft.Json.Linq.JValue(encStr));
                     }
                     else
                     {// ProcessName, TaskName
-                        process_info.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(p.GetValue(ExportScannerSetting)));
+                        process_info.Add(p.Name.ToLowerInvariant(), new Newtonsoft.Json.Linq.JValue(p.GetValue(ExportScannerSetting)));
                     }
                 }
                 root.Add("process_info", process_info);
@@ -398,11 +398,11 @@ namespace DRScannerAdministrationTool.UI
                         string encStr = DRScannerAdministrationTool.Utility.COTCrypt.EncryptString(
                             (string)p.GetValue(UpdateScannerSetting), PasswordAesKey);
 
-                        process_info.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(encStr));
+                        process_info.Add(p.Name.ToLowerInvariant(), new Newtonsoft.Json.Linq.JValue(encStr));
                     }
                     else
                     {// ProcessName, TaskName
-                        process_info.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(p.GetValue(UpdateScannerSetting)));
+                        process_info.Add(p.Name.ToLowerInvariant(), new Newtonsoft.Json.Linq.JValue(p.GetValue(UpdateScannerSetting)));
                     }
                 }
                 root.Add("process_info", process_info);
@@ -441,18 +441,18 @@ namespace DRScannerAdministrationTool.UI
                             {
                                 string encStr = Utility.COTCrypt.EncryptString((string)p.GetValue(s), PasswordAesKey);
 
-                                scanner.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(encStr));
+                                scanner.Add(p.Name.ToLowerInvariant(), new Newtonsoft.Json.Linq.JValue(encStr));
                             }
                             else if (string.Compare(p.Name.ToLower(), "time") == 0)
                             {
                                 // The "time" property is replaced by the moment the file was
                                 // built. It uses the same `now` as lastmodefied_datetime, so the
                                 // two always agree.
-                                scanner.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(now.ToString("yyyy-MM-ddTHH:mm:sszzzz", System.Globalization.CultureInfo.InvariantCulture)));
+                                scanner.Add(p.Name.ToLowerInvariant(), new Newtonsoft.Json.Linq.JValue(now.ToString("yyyy-MM-ddTHH:mm:sszzzz", System.Globalization.CultureInfo.InvariantCulture)));
                             }
                             else
                             {
-                                scanner.Add(p.Name.ToLower(), new Newtonsoft.Json.Linq.JValue(p.GetValue(s)));
+                                scanner.Add(p.Name.ToLowerInvariant(), new Newtonsoft.Json.Linq.JValue(p.GetValue(s)));
                             }
                         }
                         // Each scanner starts in the localized queued state.
