@@ -33,6 +33,21 @@ namespace DRScannerAdministrationTool.Tests
             }
         }
 
+        /// <summary>Clicks the button while this thread runs under the named culture, then restores the thread's own.</summary>
+        private static void ClickUnderCulture(Form form, string button, string culture)
+        {
+            var own = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
+            try
+            {
+                UiDriver.Click(form, button);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = own;
+            }
+        }
+
         private static IEnumerable<TreeNode> AllNodes(TreeNodeCollection nodes)
         {
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(AllNodes(n.Nodes)));
@@ -134,16 +149,7 @@ namespace DRScannerAdministrationTool.Tests
                         UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
                         UiDriver.Field<CheckBox>(f, "checkBox_Notify").Checked = true;
                         f.SMTPNotificationInfo = new SMTP.COTSMTPAccountInfo { SMPThost = "127.0.0.1", SMTPPort = 8025, SSLConnectionType = 3, SMTPAccount = "admin@example.org", SMTPTo = "operator@example.org" };
-                        var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
-                        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("tr-TR");
-                        try
-                        {
-                            UiDriver.Click(f, "button_OK");
-                        }
-                        finally
-                        {
-                            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                        }
+                        ClickUnderCulture(f, "button_OK", "tr-TR");
                     })
                     // Under Mono the OK button's DialogResult starts the close, and its confirmation,
                     // before the click handler's success message.
@@ -241,7 +247,6 @@ namespace DRScannerAdministrationTool.Tests
             Environment.SetEnvironmentVariable("TASKSCHEDULER_STUB_DIR", scheduler);
             string taskName = "certificate " + Guid.NewGuid().ToString("N").Substring(0, 6);
             const string passphrase = "pfx-passphrase-42";
-            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
             using (new StandIn($"--lan 18096 --password pw --serial CERT01 --data {data}"))
             {
                 var scanners = new List<ScannerInfo> { LanScannerTests.LanScanner(18096, "pw") };
@@ -261,15 +266,7 @@ namespace DRScannerAdministrationTool.Tests
                         UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
                         UiDriver.Field<ComboBox>(f, "comboBox_start_type").SelectedIndex = 1;
                         UiDriver.Field<DateTimePicker>(f, "dateTimePicker_Task_date").Value = new DateTime(2028, 2, 29, 10, 30, 0);
-                        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
-                        try
-                        {
-                            UiDriver.Click(f, "button_OK");
-                        }
-                        finally
-                        {
-                            System.Threading.Thread.CurrentThread.CurrentCulture = culture;
-                        }
+                        ClickUnderCulture(f, "button_OK", "th-TH");
                     })
                     .Answer(DialogResult.Yes)
                     .Answer(DialogResult.OK))
