@@ -33,18 +33,34 @@ namespace DRScannerAdministrationTool.Tests
             }
         }
 
-        /// <summary>Clicks the button while this thread runs under the named culture, then restores the thread's own.</summary>
-        private static void ClickUnderCulture(Form form, string button, string culture)
+        /// <summary>Registers the confirmation window's process as a task: fill sets the task window, whose OK is then
+        /// clicked while this thread runs under the named culture, and the close and the success message are answered.</summary>
+        private static void RegisterTask(Form_Confirmation form, Action<Form_RegistTask> fill, string culture)
         {
             var own = System.Threading.Thread.CurrentThread.CurrentCulture;
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
-            try
+            using (form)
+            using (var ui = new UiDriver()
+                .On<Form_RegistTask>(f =>
+                {
+                    fill(f);
+                    System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
+                    try
+                    {
+                        UiDriver.Click(f, "button_OK");
+                    }
+                    finally
+                    {
+                        System.Threading.Thread.CurrentThread.CurrentCulture = own;
+                    }
+                })
+                // Under Mono the OK button's DialogResult starts the close, and its confirmation,
+                // before the click handler's success message.
+                .Answer(DialogResult.Yes)
+                .Answer(DialogResult.OK))
             {
-                UiDriver.Click(form, button);
-            }
-            finally
-            {
-                System.Threading.Thread.CurrentThread.CurrentCulture = own;
+                form.Show();
+                UiDriver.Click(form, "button_Register");
+                Assert.True(ui.Done);
             }
         }
 
@@ -142,24 +158,12 @@ namespace DRScannerAdministrationTool.Tests
             {
                 var scanners = new List<ScannerInfo> { LanScannerTests.LanScanner(18095, "pw") };
                 var param = new ExportScannerSettingParam { ProcessType = PROCESS_TYPE.EXPORT_SCANNER_SETTING, ProcessName = "Export", OutputPath = output };
-                using (var form = new Form_Confirmation(scanners, param))
-                using (var ui = new UiDriver()
-                    .On<Form_RegistTask>(f =>
-                    {
-                        UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
-                        UiDriver.Field<CheckBox>(f, "checkBox_Notify").Checked = true;
-                        f.SMTPNotificationInfo = new SMTP.COTSMTPAccountInfo { SMPThost = "127.0.0.1", SMTPPort = 8025, SSLConnectionType = 3, SMTPAccount = "admin@example.org", SMTPTo = "operator@example.org" };
-                        ClickUnderCulture(f, "button_OK", "tr-TR");
-                    })
-                    // Under Mono the OK button's DialogResult starts the close, and its confirmation,
-                    // before the click handler's success message.
-                    .Answer(DialogResult.Yes)
-                    .Answer(DialogResult.OK))
+                RegisterTask(new Form_Confirmation(scanners, param), f =>
                 {
-                    form.Show();
-                    UiDriver.Click(form, "button_Register");
-                    Assert.True(ui.Done);
-                }
+                    UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
+                    UiDriver.Field<CheckBox>(f, "checkBox_Notify").Checked = true;
+                    f.SMTPNotificationInfo = new SMTP.COTSMTPAccountInfo { SMPThost = "127.0.0.1", SMTPPort = 8025, SSLConnectionType = 3, SMTPAccount = "admin@example.org", SMTPTo = "operator@example.org" };
+                }, "tr-TR");
 
                 // A second task of the same name is refused. Under Mono the OK and Cancel buttons'
                 // DialogResult asks to confirm the close before their click handlers run: "No" keeps
@@ -259,22 +263,12 @@ namespace DRScannerAdministrationTool.Tests
                 };
                 param.NetworkFilePath = param.FileName;
                 File.WriteAllText(param.FileName, "stand-in server certificate");
-                using (var form = new Form_Confirmation(scanners, param))
-                using (var ui = new UiDriver()
-                    .On<Form_RegistTask>(f =>
-                    {
-                        UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
-                        UiDriver.Field<ComboBox>(f, "comboBox_start_type").SelectedIndex = 1;
-                        UiDriver.Field<DateTimePicker>(f, "dateTimePicker_Task_date").Value = new DateTime(2028, 2, 29, 10, 30, 0);
-                        ClickUnderCulture(f, "button_OK", "th-TH");
-                    })
-                    .Answer(DialogResult.Yes)
-                    .Answer(DialogResult.OK))
+                RegisterTask(new Form_Confirmation(scanners, param), f =>
                 {
-                    form.Show();
-                    UiDriver.Click(form, "button_Register");
-                    Assert.True(ui.Done);
-                }
+                    UiDriver.Field<TextBox>(f, "textBox_TaskName").Text = taskName;
+                    UiDriver.Field<ComboBox>(f, "comboBox_start_type").SelectedIndex = 1;
+                    UiDriver.Field<DateTimePicker>(f, "dateTimePicker_Task_date").Value = new DateTime(2028, 2, 29, 10, 30, 0);
+                }, "th-TH");
                 var task = new TaskScheduler.TaskScheduler().GetFolder("DR-Scanner Admin").GetTasks(0).Cast<TaskScheduler.RegisteredTask>().Single(t => t.Name == taskName);
                 Assert.Equal("2028-02-29T10:30:00", task.Definition.Triggers.Time.Single().StartBoundary);
                 string taskFile = task.Definition.Actions.Exec.Single().Arguments;
