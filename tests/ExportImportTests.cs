@@ -136,6 +136,31 @@ namespace DRScannerAdministrationTool.Tests
         [Fact]
         public void ImportSettingsAndJobsReachTheScanners()
         {
+            // The import window labels a section from the Turkish localization file, which Mono, having
+            // no Program Files folder, reads from beside the working folder.
+            string loc = Path.Combine("Selnevel Electronics", "DRScannerAdministrationTool", "ScannerLoc");
+            Directory.CreateDirectory(loc);
+            File.WriteAllText(Path.Combine(loc, "D19_loc_tr.json"), "{\"TIMEZONE\":\"Saat dilimi\"}");
+            string zone = Dir.CreateTempFileName(".json");
+            File.WriteAllText(zone, "{\"timezone\":{\"gmtoff\":\"+09:00\"}}");
+            var own = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("tr-TR");
+            try
+            {
+                using (var window = new Form_ImportScannerSetting())
+                using (var ui = new UiDriver().ChooseFile(zone))
+                {
+                    window.Show();
+                    UiDriver.Click(window, "button_Browse");
+                    Assert.Equal("Saat dilimi", UiDriver.Field<TreeView>(window, "treeView1").Nodes[0].Text);
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = own;
+                Directory.Delete("Selnevel Electronics", true);
+            }
+
             string settings = Dir.CreateTempFileName(".json");
             File.WriteAllText(settings, "{\"buzzer\":{\"volume\":3}}");
             AssertCompleted(Import(new UpdateSettingParam
