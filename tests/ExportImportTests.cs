@@ -58,7 +58,10 @@ namespace DRScannerAdministrationTool.Tests
         private string[] Export(PROCESS_TYPE type, params ScannerInfo[] scanners)
         {
             var list = scanners.ToList();
-            return Run(new Form_Confirmation(list, new ExportScannerSettingParam { ProcessType = type, ProcessName = type.ToString(), OutputPath = output }), list);
+            var form = new Form_Confirmation(list, new ExportScannerSettingParam { ProcessType = type, ProcessName = type.ToString(), OutputPath = output });
+            // The export dialog names the process it runs.
+            Assert.Equal(Properties.Resources.Process_name + " : " + type, UiDriver.Field<Label>(form, "label_ProcessName").Text);
+            return Run(form, list);
         }
 
         private string[] Import(UpdateSettingParam param, params ScannerInfo[] scanners)
