@@ -405,15 +405,11 @@ namespace DRScannerAdministrationTool
                 JValue JV;
                 JV = (JValue)TaskObj["lastmodefied_datetime"];
                 if (JV != null) {
-                    DateTime TagetTime;
-                    TagetTime = DateTime.Now;
-                    JV.Value = TagetTime.ToString("yyyy-MM-ddTHH:mm:sszzzz", System.Globalization.CultureInfo.InvariantCulture);
+                    JV.Value = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:sszzzz", System.Globalization.CultureInfo.InvariantCulture);
                 }
                 JV = (JValue)TaskObj["times_runs"];
                 if (JV != null) {
-                    long times_runs;
-                    times_runs = (long)JV.Value;
-                    JV.Value = times_runs + 1;
+                    JV.Value = (long)JV.Value + 1;
                 }
                 // scanner_info is rebuilt from ScannerInfoList so that the results, times and run
                 // counts from this run are saved. The new array goes to the end of the task
@@ -431,8 +427,8 @@ namespace DRScannerAdministrationTool
                         // Password and ScannerPW are encrypted again before saving, so the file
                         // keeps the encrypted form that ReadScannerParam decrypts.
                         if (string.Compare(prop.Name.ToLower(), "password") == 0 || string.Compare(prop.Name.ToLower(), "scannerpw") == 0) {
-                            string cinfo = COTCrypt.EncryptString((string)prop.GetValue(sc), CRYPT_KEY);
-                            scannerinfotext.Add(prop.Name.ToLowerInvariant(), new JValue(cinfo));
+                            string encrypted = COTCrypt.EncryptString((string)prop.GetValue(sc), CRYPT_KEY);
+                            scannerinfotext.Add(prop.Name.ToLowerInvariant(), new JValue(encrypted));
                         }
                         else {
                             scannerinfotext.Add(prop.Name.ToLowerInvariant(), new JValue(prop.GetValue(sc)));
@@ -467,20 +463,16 @@ namespace DRScannerAdministrationTool
                     // into the report unchanged. This makes a rerun of the same task file skip
                     // scanners that finished on an earlier run.
                     if (ScannerData.Result.Contains(FastMsg)) {
-                        string TaskOpreationMsg = string.Format("{0} :", Properties.Resources.MSG_task_done);
+                        string TaskOperationMsg = string.Format("{0} :", Properties.Resources.MSG_task_done);
                         // The check keeps the wrapping from nesting: without it, every rerun would
                         // add another "done : [...]" layer around the same result.
-                        if (ScannerData.Result.Contains(TaskOpreationMsg) == false) {
+                        if (ScannerData.Result.Contains(TaskOperationMsg) == false) {
                             var ResultMsg = string.Format("{0} : [{1}]", Properties.Resources.MSG_task_done, ScannerData.Result);
                             ScannerData.Result = ResultMsg;
                         }
-                        var Output = new ScannerInfoForTask();
-                        // This assigns a reference, so the report entry and the ScannerInfoList
-                        // entry are the same object, and the object created on the line above is
-                        // discarded. Anything that changes ScannerData later also changes the CSV
-                        // row.
-                        Output = ScannerData;
-                        CSVOutputList.Add(Output);
+                        // The report entry and the ScannerInfoList entry are the same object, so
+                        // anything that changes ScannerData later also changes the CSV row.
+                        CSVOutputList.Add(ScannerData);
                     }
                     else {
                         string Result = ProcessCore(ScannerData);
@@ -490,11 +482,9 @@ namespace DRScannerAdministrationTool
                         ScannerData.Result = Result;
                         ScannerData.Time = DateTime.Now;
                         ScannerData.run_times += 1;
-                        var Output = new ScannerInfoForTask();
                         // As in the skip branch, the report entry shares the object with
                         // ScannerInfoList.
-                        Output = ScannerData;
-                        CSVOutputList.Add(Output);
+                        CSVOutputList.Add(ScannerData);
                     }
                 }
             }
@@ -869,18 +859,18 @@ namespace DRScannerAdministrationTool
                     HeaderLine += string.Format(",{0}", Properties.Resources.Result);
                     sw.WriteLine(HeaderLine);
 
-                    foreach (var cativity in CSVOutputList) {
+                    foreach (var activity in CSVOutputList) {
                         // Cells are joined with bare commas and are never quoted. Each free-text
                         // field has its commas replaced with "_" so that the column count stays at
                         // nine, matching the header.
-                        var activityString = cativity.Time.ToString() + "," + StrID + "," + StrTaskName + "," + cativity.run_times.ToString() + ",";
-                        activityString += string.Format("{0},", cativity.IPv4.Replace(",", "_"));
-                        activityString += string.Format("{0},", cativity.IPv6.Replace(",", "_"));
-                        activityString += string.Format("{0},", cativity.DeviceName.Replace(",", "_"));
+                        var activityString = activity.Time.ToString() + "," + StrID + "," + StrTaskName + "," + activity.run_times.ToString() + ",";
+                        activityString += string.Format("{0},", activity.IPv4.Replace(",", "_"));
+                        activityString += string.Format("{0},", activity.IPv6.Replace(",", "_"));
+                        activityString += string.Format("{0},", activity.DeviceName.Replace(",", "_"));
                         // SerialNumber is written without comma replacement, and a null IPv4,
                         // IPv6, DeviceName or Result throws on Replace.
-                        activityString += string.Format("{0},", cativity.SerialNumber);
-                        activityString += string.Format("{0}", cativity.Result.Replace(",", "_"));
+                        activityString += string.Format("{0},", activity.SerialNumber);
+                        activityString += string.Format("{0}", activity.Result.Replace(",", "_"));
                         sw.WriteLine(activityString);
                     }
                 }
