@@ -132,12 +132,12 @@ namespace DRScannerAdministrationTool.ResAgentClient
 
 				string result = "";
 
-				// Only the setting and job subtypes, and subtypes whose numeric value is 100 or
-				// more, produce a file here. Any other subtype ends in the create-file error
+				// Only the setting and job subtypes, and the localize subtypes from SCANNER_LOC_EN
+				// on, produce a file here. Any other subtype ends in the create-file error
 				// below.
 				if (UpdateSubTypeforSettingsFile == UPDATESUBTYPE_SETTING_FILE.SCANNER_SETTING ||
 					UpdateSubTypeforSettingsFile == UPDATESUBTYPE_SETTING_FILE.SCANNER_JOB ||
-					(int)UpdateSubTypeforSettingsFile >= 100)
+					UpdateSubTypeforSettingsFile >= UPDATESUBTYPE_SETTING_FILE.SCANNER_LOC_EN)
 				{
 					// ファイル名の設定
 					if (SpecifiesFileName == false)

@@ -76,11 +76,11 @@ namespace DRScannerAdministrationTool.ResAgentClient
                     byte[] buffer = new byte[fs.Length];
 
                     int offset = 0;
-                    int reaad_size = 0;
+                    int read_size = 0;
 
-                    while ((reaad_size = fs.Read(buffer, offset, (int)fs.Length - offset)) > 0)
+                    while ((read_size = fs.Read(buffer, offset, (int)fs.Length - offset)) > 0)
                     {
-                        offset += reaad_size;
+                        offset += read_size;
                     }
                     //送信実行
                     JObject agentresult = JObject.Parse(PUTRequest(Url, buffer, TempFileName, scannerInfo));
@@ -230,9 +230,9 @@ namespace DRScannerAdministrationTool.ResAgentClient
                 String subType = (param.UpdateType == UPDATETYPE.SETTINGFILE) ? ((long)param.UpdateSubTypeForSettingsFile).ToString() : ((long)param.UpdateSubType).ToString();
                 if (param.UpdateType == UPDATETYPE.SETTINGFILE && param.CertType == UpdateSettingParam.CERT_TYPE.SERVER)
                 {
-                    // A server certificate overrides the settings-file subtype with 7 rather than
-                    // the value held in UpdateSubTypeForSettingsFile.
-                    subType = 7L.ToString();
+                    // A server certificate overrides the settings-file subtype with the certificate
+                    // subtype rather than the value held in UpdateSubTypeForSettingsFile.
+                    subType = ((long)UPDATESUBTYPE_SETTING_FILE.SCANNER_CERTIFICATE).ToString();
                 }
                 // Length must be the size of the file actually sent, after any encryption or
                 // zipping, because the chunked writes are checked against it.
@@ -276,20 +276,20 @@ namespace DRScannerAdministrationTool.ResAgentClient
                     reqStream.Write(data, 0, data.Length);
                 }
 
-                String recievedData;
+                String receivedData;
                 using (WebResponse checkClient = req.GetResponse())
                 using (StreamReader sr = new StreamReader(checkClient.GetResponseStream(), Encoding.UTF8))
                 {
-                    recievedData = sr.ReadToEnd();
+                    receivedData = sr.ReadToEnd();
                 }
 
-                JObject j = JObject.Parse(recievedData);
+                JObject j = JObject.Parse(receivedData);
 
                 //結果のチェックは行わない
                 
                 UploadFileID = j["FileID"].ToString();
 
-                return recievedData;
+                return receivedData;
             }
             catch (WebException e)
             {
@@ -380,14 +380,14 @@ namespace DRScannerAdministrationTool.ResAgentClient
                 byte[] buffer = new byte[length];
 
                 int offset = 0;
-                int reaad_size = 0;
+                int read_size = 0;
                 fs.Position = StartPos;
 
                 // FileStream.Read may return fewer bytes than asked, so reading loops until the
                 // chunk buffer is full or the stream ends.
-                while ((reaad_size = fs.Read(buffer, offset, (int)length - offset)) > 0)
+                while ((read_size = fs.Read(buffer, offset, (int)length - offset)) > 0)
                 {
-                    offset += reaad_size;
+                    offset += read_size;
                 }
 
                 req = (HttpWebRequest)WebRequest.Create(Url);
