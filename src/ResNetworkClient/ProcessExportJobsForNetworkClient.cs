@@ -132,21 +132,21 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 // A length of 1 or less counts as absent, so a one-character IPv4 falls back to
                 // IPv6.
                 var ip = scannerInfo.IPv4.Length > 1 ? scannerInfo.IPv4 : scannerInfo.IPv6;
-                var serail = "";
+                var serial = "";
                 // The serial number takes precedence over the device name, and with neither the
                 // name has no "_" suffix.
                 if (scannerInfo.SerialNumber.Length > 1)
                 {
-                    serail = "_" + scannerInfo.SerialNumber;
+                    serial = "_" + scannerInfo.SerialNumber;
                 }
                 else if (scannerInfo.DeviceName.Length > 1)
                 {
-                    serail = "_" + scannerInfo.DeviceName;
+                    serial = "_" + scannerInfo.DeviceName;
                 }
 
                 // "HH" is the 24-hour clock, so 09:05:00 gives ...090500.zip and 21:05:00 gives
                 // ...210500.zip. An existing file with that name is overwritten by WriteAllBytes.
-                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("JOB_{0}{1}_{2}.zip", ip, serail, DateTime.Now.ToString("yyyyMMddHHmmss")));
+                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("JOB_{0}{1}_{2}.zip", ip, serial, DateTime.Now.ToString("yyyyMMddHHmmss")));
                 string path = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
 
                 File.WriteAllBytes(path, writeBytes);
@@ -204,7 +204,7 @@ namespace DRScannerAdministrationTool.ResNetworkClient
             {
                 int startPos = -1;
                 string tmpBoundary = string.Format("--{0}", Boundary);
-                byte[] tmpBoudaryByte = Encoding.UTF8.GetBytes(tmpBoundary);
+                byte[] tmpBoundaryByte = Encoding.UTF8.GetBytes(tmpBoundary);
                 // The inner loop reads responseBytes[i + j] without a length check, so a partial
                 // boundary at the very end of the buffer throws IndexOutOfRangeException instead
                 // of ending the search.
@@ -212,12 +212,12 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 {
                     bool b = true;
                     int j = 0;
-                    if (responseBytes[i] == tmpBoudaryByte[j])
+                    if (responseBytes[i] == tmpBoundaryByte[j])
                     {
                         j = 1;
-                        for (; j < tmpBoudaryByte.Length; j++)
+                        for (; j < tmpBoundaryByte.Length; j++)
                         {
-                            if (responseBytes[i + j] != tmpBoudaryByte[j])
+                            if (responseBytes[i + j] != tmpBoundaryByte[j])
                             {
                                 b = false;
                                 break;
@@ -233,7 +233,7 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                     {
                         // The +2 skips the CRLF after the boundary line. For example, with
                         // boundary "abc" found at index 0, startPos becomes 0 + 5 + 2 = 7.
-                        startPos = i + tmpBoudaryByte.Length + 2;
+                        startPos = i + tmpBoundaryByte.Length + 2;
                         break;
                     }
                 }
@@ -268,12 +268,12 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 {
                     bool b = true;
                     int j = 0;
-                    if (responseBytes[i] == tmpBoudaryByte[j])
+                    if (responseBytes[i] == tmpBoundaryByte[j])
                     {
                         j = 1;
-                        for (; j < tmpBoudaryByte.Length; j++)
+                        for (; j < tmpBoundaryByte.Length; j++)
                         {
-                            if (responseBytes[i + j] != tmpBoudaryByte[j])
+                            if (responseBytes[i + j] != tmpBoundaryByte[j])
                             {
                                 b = false;
                                 break;
@@ -334,17 +334,17 @@ namespace DRScannerAdministrationTool.ResNetworkClient
 
                 int startPos = -1;
                 string tmpBoundary = string.Format("--{0}", Boundary);
-                byte[] tmpBoudaryByte = Encoding.UTF8.GetBytes(tmpBoundary);
+                byte[] tmpBoundaryByte = Encoding.UTF8.GetBytes(tmpBoundary);
                 for (int i = StartPos; i < responseBytes.Length; i++)
                 {
                     bool b = true;
                     int j = 0;
-                    if (responseBytes[i] == tmpBoudaryByte[j])
+                    if (responseBytes[i] == tmpBoundaryByte[j])
                     {
                         j = 1;
-                        for (; j < tmpBoudaryByte.Length; j++)
+                        for (; j < tmpBoundaryByte.Length; j++)
                         {
-                            if (responseBytes[i + j] != tmpBoudaryByte[j])
+                            if (responseBytes[i + j] != tmpBoundaryByte[j])
                             {
                                 b = false;
                                 break;
@@ -360,7 +360,7 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                     {
                         // As in GetResultValue, the content starts after the boundary, its CRLF,
                         // and the header block.
-                        startPos = i + tmpBoudaryByte.Length + 2;
+                        startPos = i + tmpBoundaryByte.Length + 2;
                         break;
                     }
                 }
@@ -392,12 +392,12 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 {
                     bool b = true;
                     int j = 0;
-                    if (responseBytes[i] == tmpBoudaryByte[j])
+                    if (responseBytes[i] == tmpBoundaryByte[j])
                     {
                         j = 1;
-                        for (; j < tmpBoudaryByte.Length; j++)
+                        for (; j < tmpBoundaryByte.Length; j++)
                         {
-                            if (responseBytes[i + j] != tmpBoudaryByte[j])
+                            if (responseBytes[i + j] != tmpBoundaryByte[j])
                             {
                                 b = false;
                                 break;

@@ -185,19 +185,19 @@ namespace DRScannerAdministrationTool.ResNetworkClient
             try
             {
                 var ip = scannerInfo.IPv4.Length > 1 ? scannerInfo.IPv4 : scannerInfo.IPv6;
-                var serail = "";
+                var serial = "";
                 if (scannerInfo.SerialNumber.Length > 1)
                 {
-                    serail = "_" + scannerInfo.SerialNumber;
+                    serial = "_" + scannerInfo.SerialNumber;
                 }
                 else if (scannerInfo.DeviceName.Length > 1)
                 {
-                    serail = "_" + scannerInfo.DeviceName;
+                    serial = "_" + scannerInfo.DeviceName;
                 }
 
                 // The name uses the same IP/serial pattern as the job export, with a 24-hour "HH"
                 // timestamp; on a name clash, the existing file is overwritten.
-                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("LOG_{0}{1}_{2}.zip", ip, serail, DateTime.Now.ToString("yyyyMMddHHmmss")));
+                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("LOG_{0}{1}_{2}.zip", ip, serial, DateTime.Now.ToString("yyyyMMddHHmmss")));
                 string path = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
 
                 File.WriteAllBytes(path, writeBytes);

@@ -84,17 +84,17 @@ namespace DRScannerAdministrationTool.ResNetworkClient
                 var jInfo = GetSetting(scannerInfo);
 
                 var ip = scannerInfo.IPv4.Length > 1 ? scannerInfo.IPv4 : scannerInfo.IPv6;
-                var serail = "";
+                var serial = "";
                 if (scannerInfo.SerialNumber.Length > 1)
                 {
-                    serail = "_" + scannerInfo.SerialNumber;
+                    serial = "_" + scannerInfo.SerialNumber;
                 }
                 else if (scannerInfo.DeviceName.Length > 1)
                 {
-                    serail = "_" + scannerInfo.DeviceName;
+                    serial = "_" + scannerInfo.DeviceName;
                 }
 
-                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("DATA_{0}{1}_{2}.json", ip, serail, DateTime.Now.ToString("yyyyMMddHHmmss")));
+                settingParam.OutputFileName = Utility.Dir.TranslateToSafeFileName(string.Format("DATA_{0}{1}_{2}.json", ip, serial, DateTime.Now.ToString("yyyyMMddHHmmss")));
                 string path = Path.Combine(settingParam.OutputPath, settingParam.OutputFileName);
 
                 File.WriteAllText(path, jInfo.ToString());

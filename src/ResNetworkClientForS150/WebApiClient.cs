@@ -34,8 +34,8 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
             ServicePointManager.ServerCertificateValidationCallback = OnRemoteCertificateValidationCallback;
             if (!client.DefaultRequestHeaders.Contains("Origin"))
             {
-                IPAddress ipaadr = GetIpAddress(string.Empty);
-                var sendHostRemote = ipaadr.ToString();
+                IPAddress ipAddress = GetIpAddress(string.Empty);
+                var sendHostRemote = ipAddress.ToString();
                 client.DefaultRequestHeaders.Add("Origin", sendHostRemote);
             }
         }
@@ -108,14 +108,14 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
                 string local = "local";
                 byte[] localLen = new byte[] { 0x05 };
                 byte[] localbyte = Encoding.UTF8.GetBytes(local);
-                byte[] localist = localLen.Concat(localbyte).ToArray();
+                byte[] locallist = localLen.Concat(localbyte).ToArray();
 
 
 
                 byte[] lastBytes = new byte[] {
                     0x00, 0x00, 0x0c, 0x00, 0x01
                 };
-                return firstBytes.Concat(servicelist).Concat(tcplist).Concat(localist).Concat(lastBytes).ToArray();
+                return firstBytes.Concat(servicelist).Concat(tcplist).Concat(locallist).Concat(lastBytes).ToArray();
             }
         }
 
@@ -535,10 +535,8 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
                 parameter.get_only = 1;
                 parameter.job_password = ScannerPW;
 
-                HttpResponseMessage rsp = new HttpResponseMessage();
-
                 var StringCont = new StringContent(parameter.ToString(), Encoding.UTF8, @"application/json");
-                rsp = client.PutAsync(ServerUrl, StringCont).Result;
+                HttpResponseMessage rsp = client.PutAsync(ServerUrl, StringCont).Result;
 
                 if (HttpStatusCode.OK != rsp.StatusCode)
                 {
@@ -638,9 +636,8 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
 
 
 
-                HttpResponseMessage rsp = new HttpResponseMessage();
                 var StringCont = new StringContent(writeString, Encoding.UTF8, "application/json");
-                rsp = client.PutAsync(ServerUrl, StringCont).Result;
+                HttpResponseMessage rsp = client.PutAsync(ServerUrl, StringCont).Result;
                 if (HttpStatusCode.OK != rsp.StatusCode)
                 {
                     Program.WriteLogError(String.Format("Register client.PutAsync StatusCode:{0}", rsp.StatusCode.ToString()));
@@ -730,8 +727,7 @@ namespace DRScannerAdministrationTool.ResNetworkClientForS150
                 var StringCont = new StringContent(parameter.ToString(), Encoding.UTF8, @"application/json");
                 req.Content = StringCont;
 
-                HttpResponseMessage rsp = new HttpResponseMessage();
-                rsp = client.SendAsync(req).Result;
+                HttpResponseMessage rsp = client.SendAsync(req).Result;
 
                 if (HttpStatusCode.OK != rsp.StatusCode)
                 {

@@ -42,9 +42,9 @@ namespace DRScannerAdministrationTool.Utility
 
                 byte[] converted_srcByte = Convert.FromBase64String(sourceString);
                 ICryptoTransform transform = crypt.CreateDecryptor();
-                byte[] encryptedByte = transform.TransformFinalBlock(converted_srcByte, 0, converted_srcByte.Length);
+                byte[] decryptedByte = transform.TransformFinalBlock(converted_srcByte, 0, converted_srcByte.Length);
                 transform.Dispose();
-                return Encoding.UTF8.GetString(encryptedByte);
+                return Encoding.UTF8.GetString(decryptedByte);
             }
             catch (Exception)
             {

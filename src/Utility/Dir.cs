@@ -97,14 +97,14 @@ namespace DRScannerAdministrationTool.Utility
         public static void Delete_all_files(string DirectoryName)
         {
             DirectoryInfo downloadDirectory = new DirectoryInfo(DirectoryName);
-            var enumerator = downloadDirectory.EnumerateFiles();
-            foreach (FileInfo file in enumerator)
+            var files = downloadDirectory.EnumerateFiles();
+            foreach (FileInfo file in files)
             {
                 file.Delete();
             }
 
-            var enumerator2 = downloadDirectory.EnumerateDirectories();
-            foreach (DirectoryInfo dir in enumerator2)
+            var directories = downloadDirectory.EnumerateDirectories();
+            foreach (DirectoryInfo dir in directories)
             {
                 dir.Delete(true);
             }
