@@ -214,7 +214,7 @@ namespace DRScannerAdministrationTool.UI
 
                 long elapsedMilliSec = 0;
                 IPEndPoint endPoint = new IPEndPoint(IPAddress.Any, port);
-                EndPoint localEndPoint = (EndPoint)endPoint;
+                EndPoint localEndPoint = endPoint;
 
                 // ReuseAddress must be set before Bind so the socket can share port 5353 with
                 // other mDNS listeners on the host.
@@ -237,14 +237,14 @@ namespace DRScannerAdministrationTool.UI
                     // normal end of the search once the scanners have answered. Only the bytes of
                     // this packet are read, not those an earlier, longer one left in the buffer.
                     int receivedLength = socket.ReceiveFrom(receiveData, receiveData.Length, SocketFlags.None, ref localEndPoint);
-                    string result2 = Encoding.UTF8.GetString(receiveData, 0, receivedLength);
+                    string reply = Encoding.UTF8.GetString(receiveData, 0, receivedLength);
 
-                    int modelNameIndex = result2.IndexOf(hexModelName);
-                    int mfgIndex = result2.IndexOf(hexMfg);
-                    int deviceNameIndex = result2.IndexOf(hexDeviceName);
-                    int deviceSerialIndex = result2.IndexOf(hexDeviceSerial);
-                    int macIndex = result2.IndexOf(hexMac);
-                    int ipv6Index = result2.IndexOf(hexIpv6);
+                    int modelNameIndex = reply.IndexOf(hexModelName);
+                    int mfgIndex = reply.IndexOf(hexMfg);
+                    int deviceNameIndex = reply.IndexOf(hexDeviceName);
+                    int deviceSerialIndex = reply.IndexOf(hexDeviceSerial);
+                    int macIndex = reply.IndexOf(hexMac);
+                    int ipv6Index = reply.IndexOf(hexIpv6);
 
                     // A reply is treated as a scanner only when it carries a serial number. The
                     // other fields are optional and keep their defaults when absent.
@@ -253,32 +253,31 @@ namespace DRScannerAdministrationTool.UI
                         string newDeviceSerial = string.Empty;
                         string newDeviceName = string.Empty;
                         string newScannerName = string.Empty;
-                        string newMac = "-";
+                        string newIpv6 = "-";
                         // Seek the serial number
-                        int macLast = result2[(deviceSerialIndex - 1)];
-                        newDeviceSerial = result2.Substring((deviceSerialIndex + hexDeviceSerial.Length), (macLast - hexDeviceSerial.Length));
+                        int deviceSerialLast = reply[(deviceSerialIndex - 1)];
+                        newDeviceSerial = reply.Substring((deviceSerialIndex + hexDeviceSerial.Length), (deviceSerialLast - hexDeviceSerial.Length));
 
                         if (0 <= deviceNameIndex)
                         {
                             // Seek the Device Name
-                            int deviceNameLast = result2[(deviceNameIndex - 1)];
-                            newDeviceName = result2.Substring((deviceNameIndex + hexDeviceName.Length), (deviceNameLast - hexDeviceName.Length));
+                            int deviceNameLast = reply[(deviceNameIndex - 1)];
+                            newDeviceName = reply.Substring((deviceNameIndex + hexDeviceName.Length), (deviceNameLast - hexDeviceName.Length));
                         }
 
                         if (0 <= modelNameIndex)
                         {
                             // Seek the Model Name
-                            int deviceModelLast = result2[(modelNameIndex - 1)];
-                            newScannerName = result2.Substring((modelNameIndex + hexModelName.Length), (deviceModelLast - hexModelName.Length));
+                            int deviceModelLast = reply[(modelNameIndex - 1)];
+                            newScannerName = reply.Substring((modelNameIndex + hexModelName.Length), (deviceModelLast - hexModelName.Length));
                         }
 
 
                         if (0 <= ipv6Index)
                         {
-                            int newIpv6Last = result2[(ipv6Index - 1)];
-                            // The IPv6 address is stored in newMac. It stays "-" when the reply
-                            // has no ipv6addr entry.
-                            newMac = result2.Substring((ipv6Index + hexIpv6.Length), (newIpv6Last - hexIpv6.Length));
+                            int newIpv6Last = reply[(ipv6Index - 1)];
+                            // The IPv6 address stays "-" when the reply has no ipv6addr entry.
+                            newIpv6 = reply.Substring((ipv6Index + hexIpv6.Length), (newIpv6Last - hexIpv6.Length));
                         }
 
                         Program.WriteLogDebug(string.Format("Receive newScannerName={0}, newDeviceName={1}, newDeviceSerial={2}",
@@ -299,7 +298,7 @@ namespace DRScannerAdministrationTool.UI
                                 DeviceName = newDeviceName,
                                 SerialNumber = newDeviceSerial,
                                 IPv4 = ((IPEndPoint)localEndPoint).Address.ToString(),
-                                IPv6 = newMac,
+                                IPv6 = newIpv6,
                                 Time = DateTime.Now,
                             };
                             scannerList.Add(newScanner);
@@ -307,7 +306,7 @@ namespace DRScannerAdministrationTool.UI
                         }
 
                     }
-                    result2 = string.Empty;
+                    reply = string.Empty;
 
                     sw.Stop();
                     // The stopwatch times one loop pass and is restarted at the end, so the total
