@@ -108,7 +108,6 @@ namespace DRScannerAdministrationTool.UI
 				}
 				else
 				{
-					new ResAgentClient.ProcessScannerServiceInfoForAgentClient();
 					var hardwareJson = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_D06_HARDWARE, info.ID);
 					// A stored D06 hardware record selects the fixed S150 layout. Without it the
 					// view is assembled from the separate LAN records.
@@ -435,174 +434,174 @@ namespace DRScannerAdministrationTool.UI
 				Program.WriteLogDebug(MethodBase.GetCurrentMethod().Name);
 				listView_ScannerInfo.Groups.Add(new ListViewGroup(Properties.Resources.Scanner_information, HorizontalAlignment.Left));
 
-				// These variables are reused as generic slots for each section below, whatever
-				// their names. Each section resets them to "-" first, so a failed or missing
+				// These variables are the value slots of each section below, in row order. Each
+				// section resets them to "-" first, so a failed or missing
 				// record shows "-" rather than the previous section's values. Every row is always
 				// added.
-				var productName = "-";
-				var serialNumber = "-";
+				var firstInfo = "-";
+				var secondInfo = "-";
 				try
 				{
 					JObject hardwareJson = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_HARDWARE, scannerInfo.ID);
 					if (hardwareJson is not null)
 					{
-						var hardware = ((JToken)hardwareJson).ToObject<Hardware>();
-						productName = hardware.ProductToDisplay;
-						serialNumber = hardware.SerialToDisplay;
+						var hardware = hardwareJson.ToObject<Hardware>();
+						firstInfo = hardware.ProductToDisplay;
+						secondInfo = hardware.SerialToDisplay;
 					}
 				}
 				catch (Exception)
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 				}
-				listView_ScannerInfo.Items.Add(Properties.Resources.product_name).SubItems.Add(productName);
+				listView_ScannerInfo.Items.Add(Properties.Resources.product_name).SubItems.Add(firstInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
-				listView_ScannerInfo.Items.Add(Properties.Resources.Serial_number).SubItems.Add(serialNumber);
+				listView_ScannerInfo.Items.Add(Properties.Resources.Serial_number).SubItems.Add(secondInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 
 				try
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 					JObject ScanCountJson = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_SCANCOUNT, scannerInfo.ID);
 					if (ScanCountJson is not null)
 					{
-						var ScanCount = ((JToken)ScanCountJson).ToObject<ScanCount>();
-						productName = ScanCount.TotalToDisplay;
-						serialNumber = ScanCount.CurrentToDisplay;
+						var ScanCount = ScanCountJson.ToObject<ScanCount>();
+						firstInfo = ScanCount.TotalToDisplay;
+						secondInfo = ScanCount.CurrentToDisplay;
 					}
 				}
 				catch (Exception)
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 				}
-				listView_ScannerInfo.Items.Add(Properties.Resources.Scan_count).SubItems.Add(productName);
+				listView_ScannerInfo.Items.Add(Properties.Resources.Scan_count).SubItems.Add(firstInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 
 				try
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 					JObject RollerCountJson = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_ROLLERCOUNT, scannerInfo.ID);
 					if (RollerCountJson is not null)
 					{
-						var RollerCount = ((JToken)RollerCountJson).ToObject<SupplyRoller>();
-						productName = RollerCount.CountToDisplay;
-						serialNumber = RollerCount.StatusToDisplay;
+						var RollerCount = RollerCountJson.ToObject<SupplyRoller>();
+						firstInfo = RollerCount.CountToDisplay;
+						secondInfo = RollerCount.StatusToDisplay;
 					}
 				}
 				catch (Exception)
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 				}
-				listView_ScannerInfo.Items.Add(Properties.Resources.Roller_count).SubItems.Add(productName);
+				listView_ScannerInfo.Items.Add(Properties.Resources.Roller_count).SubItems.Add(firstInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
-				listView_ScannerInfo.Items.Add(Properties.Resources.Roller_state).SubItems.Add(serialNumber);
+				listView_ScannerInfo.Items.Add(Properties.Resources.Roller_state).SubItems.Add(secondInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 
 				var thirdInfo = "-";
 				try
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 					thirdInfo = "-";
 					JObject VersionJson = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_VERSION, scannerInfo.ID);
 					if (VersionJson is not null)
 					{
-						var Version = ((JToken)VersionJson).ToObject<ScannerVersion>();
-						productName = Version.MAINToDisplay;
-						serialNumber = Version.SUB1ToDisplay;
+						var Version = VersionJson.ToObject<ScannerVersion>();
+						firstInfo = Version.MAINToDisplay;
+						secondInfo = Version.SUB1ToDisplay;
 						thirdInfo = Version.SUB2ToDisplay;
 					}
 				}
 				catch (Exception)
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 					thirdInfo = "-";
 				}
-				listView_ScannerInfo.Items.Add(Properties.Resources.MAIN_version).SubItems.Add(productName);
+				listView_ScannerInfo.Items.Add(Properties.Resources.MAIN_version).SubItems.Add(firstInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
-				listView_ScannerInfo.Items.Add(Properties.Resources.SUB1_version).SubItems.Add(serialNumber);
+				listView_ScannerInfo.Items.Add(Properties.Resources.SUB1_version).SubItems.Add(secondInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 				listView_ScannerInfo.Items.Add(Properties.Resources.SUB2_version).SubItems.Add(thirdInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 
-				var sixthInfo = "-";
+				var fourthInfo = "-";
 				try
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 					thirdInfo = "-";
-					sixthInfo = "-";
+					fourthInfo = "-";
 					JObject IPv4Json = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_NW_V4, scannerInfo.ID);
 					if (IPv4Json is not null)
 					{
-						var IPv4 = ((JToken)IPv4Json).ToObject<NetworkV4>();
-						productName = IPv4.DhcpToDisplay;
+						var IPv4 = IPv4Json.ToObject<NetworkV4>();
+						firstInfo = IPv4.DhcpToDisplay;
 						// The dynamic addresses are used only when DhcpToDisplay returns exactly
 						// the localized ON string; any other value selects the static ones.
-						if (productName == Properties.Resources.ON)
+						if (firstInfo == Properties.Resources.ON)
 						{
-							serialNumber = IPv4.IpToDisplay;
+							secondInfo = IPv4.IpToDisplay;
 							thirdInfo = IPv4.GatewayToDisplay;
-							sixthInfo = IPv4.MaskToDisplay;
+							fourthInfo = IPv4.MaskToDisplay;
 						}
 						else
 						{
-							serialNumber = IPv4.StaticIpToDisplay;
+							secondInfo = IPv4.StaticIpToDisplay;
 							thirdInfo = IPv4.StaticGatewayToDisplay;
-							sixthInfo = IPv4.StaticMaskToDisplay;
+							fourthInfo = IPv4.StaticMaskToDisplay;
 						}
 					}
 				}
 				catch (Exception)
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 					thirdInfo = "-";
-					sixthInfo = "-";
+					fourthInfo = "-";
 				}
-				listView_ScannerInfo.Items.Add(Properties.Resources.DHCP_IPv4).SubItems.Add(productName);
+				listView_ScannerInfo.Items.Add(Properties.Resources.DHCP_IPv4).SubItems.Add(firstInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
-				listView_ScannerInfo.Items.Add(Properties.Resources.IP_address).SubItems.Add(serialNumber);
+				listView_ScannerInfo.Items.Add(Properties.Resources.IP_address).SubItems.Add(secondInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 				listView_ScannerInfo.Items.Add(Properties.Resources.Default_gateway_IPv4).SubItems.Add(thirdInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
-				listView_ScannerInfo.Items.Add(Properties.Resources.Subzone_mask_IPv4).SubItems.Add(sixthInfo);
+				listView_ScannerInfo.Items.Add(Properties.Resources.Subzone_mask_IPv4).SubItems.Add(fourthInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 
 				try
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 					thirdInfo = "-";
-					sixthInfo = "-";
+					fourthInfo = "-";
 					JObject IPv6Json = ScannerSettingsCtrl.Load_Data(ScannerSettingsCtrl.DATA_TYPE.LAN_NW_V6, scannerInfo.ID);
 					if (IPv6Json is not null)
 					{
-						var IPv6 = ((JToken)IPv6Json).ToObject<NetworkV6>();
-						productName = IPv6.DhcpToDisplay;
-						serialNumber = DRPing.IPv6AddrToShortAddr(IPv6.IpToDisplay);
+						var IPv6 = IPv6Json.ToObject<NetworkV6>();
+						firstInfo = IPv6.DhcpToDisplay;
+						secondInfo = DRPing.IPv6AddrToShortAddr(IPv6.IpToDisplay);
 						thirdInfo = IPv6.GatewayToDisplay;
-						sixthInfo = IPv6.LenToDisplay;
+						fourthInfo = IPv6.LenToDisplay;
 					}
 				}
 				catch (Exception)
 				{
-					productName = "-";
-					serialNumber = "-";
+					firstInfo = "-";
+					secondInfo = "-";
 					thirdInfo = "-";
-					sixthInfo = "-";
+					fourthInfo = "-";
 				}
-				listView_ScannerInfo.Items.Add(Properties.Resources.IP_address_IPv6).SubItems.Add(serialNumber);
+				listView_ScannerInfo.Items.Add(Properties.Resources.IP_address_IPv6).SubItems.Add(secondInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 				listView_ScannerInfo.Items.Add(Properties.Resources.Default_gateway_IPv6).SubItems.Add(thirdInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
-				listView_ScannerInfo.Items.Add(Properties.Resources.Prefix_length_IPv6).SubItems.Add(sixthInfo);
+				listView_ScannerInfo.Items.Add(Properties.Resources.Prefix_length_IPv6).SubItems.Add(fourthInfo);
 				listView_ScannerInfo.Items[listView_ScannerInfo.Items.Count - 1].Group = listView_ScannerInfo.Groups[listView_ScannerInfo.Groups.Count - 1];
 
 				listView_ScannerInfo.Groups.Add(new ListViewGroup(Properties.Resources.setting, HorizontalAlignment.Left));
@@ -652,7 +651,7 @@ namespace DRScannerAdministrationTool.UI
 
 					// Values are compared as strings from here on. A JSON number 1 gives "1", but
 					// a boolean gives "True" and so passes through unmatched.
-					var displayValue = ((JToken)property.Value).ToString();
+					var displayValue = property.Value.ToString();
 					var name = property.Name;
 					// jToken.Path is the path of the containing object, not of the property. For
 					// snmp.v1 the match below is on Path "snmp" and key "v1".
@@ -1187,7 +1186,7 @@ namespace DRScannerAdministrationTool.UI
 							{
 								dispName = ConvertToDisplayString(jLocalize, dispName);
 							}
-							AddToListVIewItems(dispName, ((JToken)array[i]).ToString());
+							AddToListVIewItems(dispName, array[i].ToString());
 							break;
 					}
 				}
