@@ -321,20 +321,20 @@ namespace DRScannerAdministrationTool.UI
                             // elements get an empty name, so they read as continuation rows. For
                             // example, "hosts": ["a","b"] gives one row with the accepted-hosts
                             // label and "a", then one row with a blank name and "b".
-                            string name2 = i == 0 ? name : "";
-                            if (name2 == "traps")
+                            string rowName = i == 0 ? name : "";
+                            if (rowName == "traps")
                             {
-                                name2 = this.ConvertToDisplayString("TRAP_DESTINATION");
+                                rowName = this.ConvertToDisplayString("TRAP_DESTINATION");
                             }
-                            else if (name2 == "hosts")
+                            else if (rowName == "hosts")
                             {
-                                name2 = this.ConvertToDisplayString("ACCEPTED_HOSTS_LIST");
+                                rowName = this.ConvertToDisplayString("ACCEPTED_HOSTS_LIST");
                             }
                             else
                             {
-                                name2 = this.ConvertToDisplayString(name2);
+                                rowName = this.ConvertToDisplayString(rowName);
                             }
-                            this.AddToListVIewItems(name2, jarr[i].ToString());
+                            this.AddToListVIewItems(rowName, jarr[i].ToString());
                             break;
                     }
                 }
@@ -441,21 +441,21 @@ namespace DRScannerAdministrationTool.UI
                 // Builds an object by joining the checked properties. For example, with "access"
                 // and "date" checked it gives "{\r\n" + "\"access\": ..." + "," + "\"date\":
                 // {...}" + "\r\n}". The comma goes only between entries, never after the last one.
-                var jsonFIle = "{\r\n";
+                var jsonFile = "{\r\n";
 
                 for (var i = 0; i < checkedList.Count; i++)
                 {
-                    jsonFIle += checkedList[i].ToString();
-                    if (i < checkedList.Count - 1 && !jsonFIle.EndsWith(","))
+                    jsonFile += checkedList[i].ToString();
+                    if (i < checkedList.Count - 1 && !jsonFile.EndsWith(","))
                     {
-                        jsonFIle += ",";
+                        jsonFile += ",";
                     }
                 }
 
-                jsonFIle += "\r\n}";
+                jsonFile += "\r\n}";
                 // Parsing the joined text checks that it is valid JSON, and jobj.ToString() then
                 // writes it back out indented.
-                var jobj = JObject.Parse(jsonFIle);
+                var jobj = JObject.Parse(jsonFile);
 
                 var fileName = Dir.CreateTempFileName(".json");
                 System.IO.File.WriteAllText(fileName, jobj.ToString());
@@ -465,7 +465,7 @@ namespace DRScannerAdministrationTool.UI
                     ProcessName = Resources.Import_scanner_settings,
                     ProcessType = PROCESS_TYPE.IMPORT_SCANNER_SETTING,
                     FileName = fileName,
-                    RequestBody = jsonFIle.ToString(),
+                    RequestBody = jsonFile,
                     UpdateType = DRScannerAdministrationTool.ResAgentClient.UPDATETYPE.SETTINGFILE,
                     UpdateSubTypeForSettingsFile = DRScannerAdministrationTool.ResAgentClient.UPDATESUBTYPE_SETTING_FILE.SCANNER_SETTING,
                     Password = ""
