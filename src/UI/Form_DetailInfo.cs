@@ -634,7 +634,7 @@ namespace DRScannerAdministrationTool.UI
 					// Only the root has an empty Path, so only top-level properties start a group.
 					if (property.Parent.Path == "")
 					{
-						listView_ScannerInfo.Groups.Add(new ListViewGroup(ConvertToDisplayString(jLocalize, property.Name.ToString()), HorizontalAlignment.Left));
+						listView_ScannerInfo.Groups.Add(new ListViewGroup(ConvertToDisplayString(jLocalize, property.Name), HorizontalAlignment.Left));
 					}
 
 					switch (property.Value.Type)
