@@ -85,9 +85,9 @@ namespace DRScannerAdministrationTool.ResAgentClient
                     //送信実行
                     JObject agentresult = JObject.Parse(PUTRequest(Url, buffer, TempFileName, scannerInfo));
 
-                    // Only a Status of 2 counts as success; any other value is reported as a send
-                    // failure.
-                    if (Int32.Parse(agentresult["Status"].ToString()) != 2)
+                    // Only a Status of COMPLETE counts as success; any other value is reported as
+                    // a send failure.
+                    if (Int32.Parse(agentresult["Status"].ToString()) != (int)LOGSTATUS.COMPLETE)
                     {
                         throw new System.Exception(Properties.Resources.MSG_error_send_file);                        
                     }
